@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.CompilerServices;
+
+using Xamarin.Forms;
+
+namespace Wedding.Helpers
+{
+    public class DisableableToolbarItem : ToolbarItem
+    {
+        ImageSource _fileImageSource;
+
+        /// <summary>
+        /// Hides the icon while disabled and restores it on enable.
+        /// </summary>
+        protected override void OnPropertyChanged([CallerMemberName] String propertyName = null)
+        {
+            if (propertyName == IsEnabledProperty.PropertyName)
+            {
+                if (IsEnabled)
+                {
+                    IconImageSource = _fileImageSource;
+                }
+                else
+                {
+                    // Saves the current icon before clearing it; if the item is enabled before
+                    // ever being disabled, the restore sets the icon to null.
+                    _fileImageSource = IconImageSource;
+                    IconImageSource = null;
+                }
+            }
+
+            base.OnPropertyChanged(propertyName);
+        }
+    }
+}

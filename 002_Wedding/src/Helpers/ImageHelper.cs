@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using Xamarin.Forms;
+
+namespace Wedding.Helpers
+{
+    public static class ImageHelper
+    {
+        /// <summary>
+        /// Images are cached for 30 days.
+        /// </summary>
+        public static TimeSpan ImageCashValidityTimeSpan => TimeSpan.FromDays(30);
+
+        public static ImageSource LoadImage(byte[] bytes, string defaultImage)
+        {
+            try
+            {   
+                // No bytes falls back to the default image path.
+                if (bytes == null || bytes.Length == 0)
+                    return LoadImage(defaultImage);
+
+                var memoryStream = new MemoryStream(bytes);
+                // The stream is created once, outside the factory, so every call to the factory
+                // returns that same instance.
+                return ImageSource.FromStream(() => memoryStream);
+            }
+            catch
+            {
+                // Any failure yields no image rather than an exception.
+                return null;
+            }
+        }
+
+        public static ImageSource LoadImage(string imagePath)
+        {
+            try
+            {
+                // A null or empty path gives no image.
+                return string.IsNullOrEmpty(imagePath) ? null : ImageSource.FromFile(imagePath);
+            }
+            catch
+            {
+                return null;
+            }
+        }
+    }
+}
