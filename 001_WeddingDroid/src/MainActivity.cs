@@ -13,12 +13,10 @@ using Android.OS;
 using Android.Util;
 using Android.Support.V4.Content;
 using Android.Support.V4.App;
-using Android.Support.V7.View.Menu;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 
 using ZXing.Net.Mobile.Android;
-using ZXing.Mobile;
 
 using Xamarin.Forms.Platform.Android;
 using Wedding.Droid.Helpers;

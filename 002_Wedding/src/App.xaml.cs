@@ -44,7 +44,7 @@ namespace Wedding
             SR.Culture = CrossMultilingual.Current.DeviceCultureInfo;
             // Services are registered here, before OnStart asks the locator for the navigation
             // service.
-            ViewModelLocator.UpdateDependencies(isLightTheme: false);
+            ViewModelLocator.UpdateDependencies(useMockServices: false);
             ThreadHelper.Initialize();
         }
 

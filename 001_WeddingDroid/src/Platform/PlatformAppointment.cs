@@ -5,7 +5,6 @@ using Android.Provider;
 using Plugin.CurrentActivity;
 using Wedding.Helpers;
 using Wedding.Infrastructure.Models;
-using Wedding.Models;
 using Wedding.Services.Platform;
 using Xamarin.Forms;
 using Activity = Android.App.Activity;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Wedding.Extensions;
-using Wedding.Utils;
 
 namespace Wedding.Controls
 {

@@ -86,10 +86,10 @@ namespace Wedding.Extensions
         /// </summary>
         public static bool HasHiddenAttribute(this Enum value) => GetAttribute<HiddenAttribute>(value) != null;
 
-        public static TEnum FromString<TEnum>(string value, TEnum @default = default(TEnum)) where TEnum : struct =>
+        public static TEnum FromString<TEnum>(this string value, TEnum @default = default(TEnum)) where TEnum : struct =>
             FromString(value, false, @default);
 
-        public static TEnum FromString<TEnum>(string value, bool ignoreCase, TEnum @default = default(TEnum)) where TEnum : struct
+        public static TEnum FromString<TEnum>(this string value, bool ignoreCase, TEnum @default = default(TEnum)) where TEnum : struct
         {
             // Numeric strings parse too, even when no member has that number. Null or unparsable
             // text gives the default.

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Plugin.DeviceInfo;
 using Wedding.Infrastructure.Commands;
 using Wedding.Infrastructure.Events;
-using Wedding.Infrastructure.Extensions;
 using Wedding.Infrastructure.Models;
 using Wedding.Infrastructure.Navigation;
 using Wedding.Resources;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using FFImageLoading;
-using FFImageLoading.Helpers;
 using Plugin.CloudFirestore;
 using Wedding.Helpers;
 using Wedding.Infrastructure.Commands;

@@ -11,7 +11,6 @@ using Wedding.Infrastructure.Events;
 using Wedding.Infrastructure.Models;
 using Wedding.Infrastructure.Commands;
 using Wedding.Infrastructure.Navigation;
-using Wedding.Infrastructure.ViewModels;
 
 namespace Wedding.ViewModels.Common
 {

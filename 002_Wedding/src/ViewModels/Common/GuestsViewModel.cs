@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
-using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 
 using Wedding.Infrastructure.Commands;

@@ -84,7 +84,7 @@ namespace Wedding.ViewModels.Common
             // By default, if not selected any event the we consider to show all events location
             if (SelectedEvent == null)
             {
-                var events = (await ServiceProvider.GetEvents(allRecords: !UserHelper.IsAdmin(ServiceProvider.ConnectedGuest)).ConfigureAwait(false)).ToList();
+                var events = (await ServiceProvider.GetEvents(visibleOnly: !UserHelper.IsAdmin(ServiceProvider.ConnectedGuest)).ConfigureAwait(false)).ToList();
                 
                 // Save all locations
                 var locations = new ObservableCollection<Location>();

@@ -24,6 +24,7 @@ namespace Wedding.ViewModels.Common
         private string _sideName;
         private string _notes;
         private int _number;
+        private Xamarin.Forms.Color _vipColor;
 
         public string _vipStatus;
         public TableViewModel(IDialogService dialogService, INavigationService navigationService, IEventAggregator aggregator, ILoggerFacade logger, IReportServiceProvider serviceProvider)

@@ -3,8 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using FFImageLoading;
-using FFImageLoading.Helpers;
-using FFImageLoading.Work;
 using Wedding.Helpers;
 using Wedding.Infrastructure.Commands;
 using Wedding.Infrastructure.Events;

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using FFImageLoading;
-using FFImageLoading.Helpers;
 using Wedding.Infrastructure.Commands;
 using Wedding.Infrastructure.Events;
 using Wedding.Infrastructure.Models;

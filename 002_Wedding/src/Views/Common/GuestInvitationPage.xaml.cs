@@ -1,10 +1,8 @@
-using Wedding.Models;
 using Wedding.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZXing;
 using ZXing.Common;
-using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 
 namespace Wedding.Views.Common

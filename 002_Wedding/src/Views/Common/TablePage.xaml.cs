@@ -1,5 +1,3 @@
-using Wedding.Models.Firebase;
-using Wedding.Models.Common;
 
 using Wedding.ViewModels.Common;
 
@@ -7,9 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using Wedding.Views.Common;
-using Wedding.Views.Content;
 using Plugin.FirebaseStorage;
-using Wedding.Views.Sections;
 using Xamarin.Forms.PlatformConfiguration.TizenSpecific;
 using ListView = Xamarin.Forms.ListView;
 

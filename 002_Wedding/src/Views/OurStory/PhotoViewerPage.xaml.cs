@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using Wedding.Services;
-using Wedding.Models;
 using Wedding.ViewModels;
 
 namespace Wedding.Views.OurStory

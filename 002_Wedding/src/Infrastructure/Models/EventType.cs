@@ -1,0 +1,7 @@
+namespace Wedding.Infrastructure.Models
+{
+    public enum EventType
+    {
+        Unknown
+    }
+}

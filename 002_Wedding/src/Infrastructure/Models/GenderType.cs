@@ -1,0 +1,13 @@
+namespace Wedding.Infrastructure.Models
+{
+    public enum GenderType
+    {
+        Unknown,
+        [Label("label_male")]
+        Male,
+        [Label("label_female")]
+        Female,
+        [Label("label_couple")]
+        Couple
+    }
+}
