@@ -4,6 +4,7 @@ using Plugin.CurrentActivity;
 using Wedding.Services.Platform;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(Wedding.Droid.Platform.PhoneNumberService))]
 namespace Wedding.Droid.Platform
 {
     public class PhoneNumberService : IPhoneNumberService

@@ -9,6 +9,7 @@ using Wedding.Services.Platform;
 using Xamarin.Forms;
 using Activity = Android.App.Activity;
 
+[assembly: Dependency(typeof(Wedding.Droid.Platform.PlatformAppointment))]
 namespace Wedding.Droid.Platform
 {
     public class PlatformAppointment : IPlatformAppointment

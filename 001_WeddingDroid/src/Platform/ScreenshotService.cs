@@ -3,6 +3,7 @@ using Android.App;
 using Android.Graphics;
 using Wedding.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Wedding.Droid.Platform.ScreenshotService))]
 namespace Wedding.Droid.Platform
 {
     /// <summary>

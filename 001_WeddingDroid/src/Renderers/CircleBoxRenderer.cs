@@ -5,7 +5,9 @@ using Wedding.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using BoxRenderer = Xamarin.Forms.Platform.Android.BoxRenderer;
+using Rect = Android.Graphics.Rect;
 
+[assembly: ExportRenderer(typeof(CircleBox), typeof(Wedding.Droid.Renderers.CircleBoxRenderer))]
 namespace Wedding.Droid.Renderers
 {
     /// <summary>

@@ -8,6 +8,7 @@ using Java.Lang;
 using Plugin.CurrentActivity;
 using Wedding.Services;
 using Notification = Wedding.Services.Notification;
+[assembly: Xamarin.Forms.Dependency(typeof(Wedding.Droid.Services.AlertService))]
 namespace Wedding.Droid.Services
 {
     /// <summary>

@@ -3,6 +3,7 @@ using Java.Lang;
 using Wedding.Services;
 using Console = System.Console;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Wedding.Droid.Services.AndroidLogger))]
 namespace Wedding.Droid.Services
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using Plugin.FirebaseAuth;
 using Wedding.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Wedding.Droid.Services.AuthenticationService))]
 namespace Wedding.Droid.Services
 {
     /// <summary>

@@ -1,0 +1,58 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Plugin.CloudFirestore;
+using Wedding.Infrastructure.Events;
+using Wedding.Infrastructure.Models;
+using Wedding.Services;
+using Wedding.ViewModels;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Wedding.Tests
+{
+    [Collection("app")]
+    public class DataTests
+    {
+        [Fact]
+        public async Task SeedGuestLogsInAndANewGuestJoinsItsTable()
+        {
+            var aggregator = new EventAggregator();
+            var service = new ReportServiceProvider(aggregator, new DebugLogger());
+            Assert.False(await service.LogIn(null, "0639984567", 1111));
+            Assert.Null(service.ConnectedGuest);
+            Assert.True(await service.LogIn(null, "0639984567", 4567));
+            Assert.Equal("Nadia", service.ConnectedGuest.FirstName);
+
+            EntityChangedEvent<Table> tableChange = null;
+            Action<EntityChangedEvent<Table>> onTableChanged = change => tableChange = change;
+            aggregator.GetEvent<TableChangedEvent>().Subscribe(onTableChanged, ThreadOption.PublisherThread);
+
+            var guest = await service.NewGuest(new Guest { LastName = "Kervan", Phone = "0639980001", TableName = "Mimosa" });
+
+            Assert.Contains(guest.Id, (await service.GetTableByName("Mimosa")).Guests);
+            Assert.Equal(DocumentChangeType.Modified, tableChange.ChangeType);
+            Assert.Contains(guest.Id, tableChange.Entity.Guests);
+        }
+
+        [Fact]
+        public async Task EveryPageGetsItsViewModelBound()
+        {
+            Assert.True(await ViewModelLocator.Resolve<IReportServiceProvider>().LogIn(null, "0639981234", 1234));
+            var viewTypeFor = typeof(NavigationService).GetMethod("GetViewTypeForViewModel", BindingFlags.NonPublic | BindingFlags.Static);
+
+            var pages = 0;
+            foreach (var viewModelType in typeof(ViewModelBase).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(ViewModelBase))))
+            {
+                var pageType = (Type)viewTypeFor.Invoke(null, new object[] { viewModelType });
+                if (pageType == null)
+                    continue;
+                var page = (Page)Activator.CreateInstance(pageType);
+                Assert.IsType(viewModelType, page.BindingContext);
+                pages++;
+            }
+            Assert.Equal(23, pages);
+        }
+    }
+}

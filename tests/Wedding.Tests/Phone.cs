@@ -1,0 +1,60 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace Wedding.Tests
+{
+    /// <summary>
+    /// Runs the app from its start on the stand-in phone (the Device program) with a data folder
+    /// of its own, types the given commands and gives back everything the phone printed.
+    /// </summary>
+    public static class Phone
+    {
+        public static string Run(params string[] commands) => RunWithSim(null, commands);
+
+        public static string RunWithSim(string simNumber, params string[] commands)
+        {
+            var data = Path.Combine(Path.GetTempPath(), "wedding-test-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                return RunIn(data, simNumber, commands);
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
+        /// <summary>
+        /// Runs in the given data folder, so that a later run sees what this one kept.
+        /// </summary>
+        public static string RunIn(string data, string simNumber, params string[] commands)
+        {
+            var dir = AppContext.BaseDirectory;
+            var start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            foreach (var argument in new[] { "exec", "--runtimeconfig", Path.Combine(dir, "Wedding.Tests.runtimeconfig.json"),
+                                             "--depsfile", Path.Combine(dir, "Wedding.Tests.deps.json"), Path.Combine(dir, "Device.dll") })
+                start.ArgumentList.Add(argument);
+            start.Environment["WEDDING_DATA"] = data;
+            start.Environment["WEDDING_SIM_NUMBER"] = simNumber ?? "";
+
+            using (var process = Process.Start(start))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                var output = process.StandardOutput.ReadToEndAsync();
+                foreach (var command in commands)
+                    process.StandardInput.WriteLine(command);
+                process.StandardInput.Close();
+                Assert.True(process.WaitForExit(120000), "the phone did not stop");
+                return output.Result + error.Result;
+            }
+        }
+    }
+}
