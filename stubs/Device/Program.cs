@@ -50,8 +50,8 @@ namespace Device
         }
 
         /// <summary>
-        /// Runs the main looper until the app is idle: no message due, no thread pool work waiting,
-        /// and nothing run on either for a short while.
+        /// Runs the main looper until the app is idle: no message due, no thread pool work waiting
+        /// or running, and nothing run on either for a short while.
         /// </summary>
         public static void Settle()
         {
@@ -61,7 +61,10 @@ namespace Device
             long done = ThreadPool.CompletedWorkItemCount;
             while (!looper.IsQuitting && DateTime.UtcNow - started < TimeSpan.FromSeconds(20))
             {
-                if (looper.RunOnce(TimeSpan.FromMilliseconds(10)) || ThreadPool.PendingWorkItemCount > 0 || ThreadPool.CompletedWorkItemCount != done)
+                ThreadPool.GetAvailableThreads(out int idleWorkers, out _);
+                ThreadPool.GetMaxThreads(out int workers, out _);
+                if (looper.RunOnce(TimeSpan.FromMilliseconds(10)) || idleWorkers < workers || ThreadPool.PendingWorkItemCount > 0
+                    || ThreadPool.CompletedWorkItemCount != done)
                 {
                     done = ThreadPool.CompletedWorkItemCount;
                     quietSince = DateTime.UtcNow;

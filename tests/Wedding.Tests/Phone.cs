@@ -13,6 +13,20 @@ namespace Wedding.Tests
     {
         public static string Run(params string[] commands) => RunWithSim(null, commands);
 
+        /// <summary>
+        /// What the phone printed after the given command was typed.
+        /// </summary>
+        public static string After(this string output, string command)
+        {
+            var index = output.LastIndexOf("> " + command + "\n", StringComparison.Ordinal);
+            Assert.True(index >= 0, "the command was not run: " + command + "\n" + output);
+            return output.Substring(index);
+        }
+
+        public static readonly string[] LogInAsGuest = { "type Phone number 0639984567", "type Code 4567", "tap Sign in" };
+
+        public static readonly string[] LogInAsMarried = { "type Phone number 0639981234", "type Code 1234", "tap Sign in" };
+
         public static string RunWithSim(string simNumber, params string[] commands)
         {
             var data = Path.Combine(Path.GetTempPath(), "wedding-test-" + Guid.NewGuid().ToString("N"));
