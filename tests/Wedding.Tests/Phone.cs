@@ -27,6 +27,17 @@ namespace Wedding.Tests
 
         public static readonly string[] LogInAsMarried = { "type Phone number 0639981234", "type Code 1234", "tap Sign in" };
 
+        /// <summary>
+        /// Logs in with the given account, then types the commands.
+        /// </summary>
+        public static string RunAs(string[] logIn, params string[] commands)
+        {
+            var all = new string[logIn.Length + commands.Length];
+            logIn.CopyTo(all, 0);
+            commands.CopyTo(all, logIn.Length);
+            return Run(all);
+        }
+
         public static string RunWithSim(string simNumber, params string[] commands)
         {
             var data = Path.Combine(Path.GetTempPath(), "wedding-test-" + Guid.NewGuid().ToString("N"));

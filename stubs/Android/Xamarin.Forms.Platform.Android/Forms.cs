@@ -99,7 +99,7 @@ namespace Xamarin.Forms
                 }
             }
 
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage on the headless platform.");
+            public IIsolatedStorageFile GetUserStoreForApplication() => new HeadlessStore();
 
             public void OpenUriAction(Uri uri) => global::Android.Util.Log.Info("Device", "open " + uri);
 
@@ -117,6 +117,21 @@ namespace Xamarin.Forms
 
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
                 new SizeRequest(new Size(100, 40));
+        }
+
+        /// <summary>
+        /// The app's isolated storage (where UriImageSource caches images): a folder under the temp folder.
+        /// </summary>
+        private sealed class HeadlessStore : IIsolatedStorageFile
+        {
+            private static readonly string Root = Path.Combine(Path.GetTempPath(), "wedding-isolated-storage");
+            private static string Full(string path) => Path.Combine(Root, path);
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTime(Full(path))));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
         }
 
         /// <summary>

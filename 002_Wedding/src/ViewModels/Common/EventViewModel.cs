@@ -38,7 +38,7 @@ namespace Wedding.ViewModels.Common
             Title = SR.label_event;
 
             // Delete asks for confirmation first and leaves the screen only after the service call
-            // completes; it re-evaluates when SelectedEvent changes.
+            // completes; it re-evaluates when SelectedEvent or CanDelete changes.
             DeleteCommand = new DelegateCommand(() =>
             {
                 string message = string.Format(SR.msg_delete_notif_fmt, SelectedEvent.FormattedTitle);
@@ -49,7 +49,7 @@ namespace Wedding.ViewModels.Common
 
                 });
 
-            }, DeleteCommandCanExecute).ObservesProperty(() => SelectedEvent);
+            }, DeleteCommandCanExecute).ObservesProperty(() => SelectedEvent).ObservesProperty(() => CanDelete);
 
             // Title, content and notes are copied into the event only here, so leaving without
             // saving keeps the loaded event unchanged.

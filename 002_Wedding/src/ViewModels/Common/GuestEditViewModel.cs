@@ -33,7 +33,7 @@ namespace Wedding.ViewModels.Common
                     ToastInfo(SR.msg_operation_completed_notif);
                     await GoBackAsync(true).ConfigureAwait(false);
                 });
-            }, DeleteCommandCanExecute).ObservesProperty(() => SelectedGuest);
+            }, DeleteCommandCanExecute).ObservesProperty(() => SelectedGuest).ObservesProperty(() => CanDelete);
 
             SaveCommand = new DelegateCommand(async () =>
             {
@@ -88,10 +88,11 @@ namespace Wedding.ViewModels.Common
 
             // Marks the form as changed when the view reports a selection change. Selections
             // edited in place do not raise property notifications for the collection property
-            // itself.
+            // itself, so Save is asked again here.
             SelectedCommand = new DelegateCommand(() =>
             {
                 HasChanged = true;
+                SaveCommand.RaiseCanExecuteChanged();
             });
         }
 

@@ -231,7 +231,7 @@ namespace Wedding.ViewModels.Common
                 if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Added)
                     _allGuests.Insert(0, args.Entity);
                 else if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Removed)
-                    _allGuests.Remove(args.Entity);
+                    _allGuests.RemoveAll(v => v.Id == args.Entity.Id);
                 else if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Modified)
                 {
                     var item = _allGuests.FirstOrDefault(v => v.Id == args.Entity.Id);

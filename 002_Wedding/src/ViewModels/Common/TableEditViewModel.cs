@@ -62,7 +62,8 @@ namespace Wedding.ViewModels.Common
                 });
             },
              DeleteCommandCanExecute)
-                .ObservesProperty(() => SelectedTable);
+                .ObservesProperty(() => SelectedTable)
+                .ObservesProperty(() => CanDelete);
 
             // Copies the edited fields onto SelectedTable before saving. An empty Id means the
             // table is new, so NewTable is called, otherwise UpdateTable.

@@ -275,9 +275,9 @@ namespace Wedding.ViewModels.Common
                 }
                 else if (args.ChangeType == DocumentChangeType.Removed)
                 {
-                    // Removal depends on Table equality. A match by Id, as in the Modified branch,
-                    // is not used here.
-                    _allTables.Remove(args.Entity);
+                    // Removal matches by Id, as in the Modified branch, since the incoming entity
+                    // is a new instance.
+                    _allTables.RemoveAll(v => v.Id == args.Entity.Id);
                 }
                 else if (args.ChangeType == DocumentChangeType.Modified)
                 {
