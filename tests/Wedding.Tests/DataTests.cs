@@ -37,6 +37,42 @@ namespace Wedding.Tests
         }
 
         [Fact]
+        public async Task MovingAGuestMovesItsIdBetweenTables()
+        {
+            var service = new ReportServiceProvider(new EventAggregator(), new DebugLogger());
+            Assert.True(await service.LogIn(null, "0639983456", 3456));
+            var guest = await service.GetGuest("guest5");
+            var from = guest.TableName;
+
+            guest.TableName = "Honour";
+            await service.UpdateGuest(guest);
+
+            Assert.DoesNotContain("guest5", (await service.GetTableByName(from)).Guests);
+            Assert.Contains("guest5", (await service.GetTableByName("Honour")).Guests);
+            Assert.Equal("Honour", (await service.GetGuest("guest5")).TableName);
+        }
+
+        [Fact]
+        public void EventTextsAreWrittenInTheCulturesLanguage()
+        {
+            var culture = Resources.SR.Culture;
+            try
+            {
+                var party = new Event { TitleEN = "Party", TitleFR = "Fête" };
+                Resources.SR.Culture = new System.Globalization.CultureInfo("fr-FR");
+                Helpers.HelperExtensions.SetTitle(party, "Grande fête");
+                Assert.Equal("Grande fête", party.FormattedTitle);
+                Resources.SR.Culture = new System.Globalization.CultureInfo("en-GB");
+                Helpers.HelperExtensions.SetContent(party, "Dancing");
+                Assert.Equal(("Party", "Grande fête", "Dancing", null), (party.TitleEN, party.TitleFR, party.ContentEN, party.ContentFR));
+            }
+            finally
+            {
+                Resources.SR.Culture = culture;
+            }
+        }
+
+        [Fact]
         public async Task EveryPageGetsItsViewModelBound()
         {
             Assert.True(await ViewModelLocator.Resolve<IReportServiceProvider>().LogIn(null, "0639981234", 1234));
