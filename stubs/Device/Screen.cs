@@ -180,6 +180,8 @@ namespace Device
             }
             if (ShownDialogs.Loading != null)
                 _lines.Add("loading: " + ShownDialogs.Loading);
+            foreach (var posted in Android.App.NotificationManager.Posted.OrderBy(p => p.Key))
+                _lines.Add($"notification: {posted.Value.Title} - {posted.Value.Text}");
 
             return string.Join(Environment.NewLine, _lines);
         }

@@ -52,7 +52,7 @@ namespace Wedding.Tests
                                      "tap ic_action_sendpayment.png");
 
             var one = screen.Substring(screen.IndexOf("> tap ic_action_sendpayment.png"), screen.IndexOf("> back") - screen.IndexOf("> tap ic_action_sendpayment.png"));
-            Assert.Contains("=== Location: Civil wedding ===", one);
+            Assert.Contains("=== Localization: Civil wedding ===", one);
             Assert.Equal(1, one.Split("pin: ").Length - 1);
             Assert.Equal(2, screen.After("back").Split("pin: ").Length - 1);
             Assert.Contains("map: camera 5.422446, 10.439969 zoom 13", screen.After("back"));
