@@ -208,9 +208,9 @@ namespace Wedding.ViewModels.Common
                 }
                 else if (args.ChangeType == DocumentChangeType.Removed)
                 {
-                    // Remove relies on Event equality; when two instances do not compare equal,
-                    // nothing is removed.
-                    _allEvents.Remove(args.Entity);
+                    // Matched by Id, as modified events are, since the incoming entity is a new
+                    // instance.
+                    _allEvents.RemoveAll(v => v.Id == args.Entity.Id);
                 }
                 else if (args.ChangeType == DocumentChangeType.Modified)
                 {

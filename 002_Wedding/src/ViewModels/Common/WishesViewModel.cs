@@ -191,9 +191,9 @@ namespace Wedding.ViewModels.Common
                 }
                 else if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Removed)
                 {
-                    // Remove relies on WishesEntry equality; modified entries are matched by Id
-                    // instead.
-                    _allWishes.Remove(args.Entity);
+                    // Matched by Id, as modified entries are, since the incoming entity is a new
+                    // instance.
+                    _allWishes.RemoveAll(v => v.Id == args.Entity.Id);
                 }
                 else if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Modified)    // Update
                 {
