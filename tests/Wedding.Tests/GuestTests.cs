@@ -47,13 +47,25 @@ namespace Wedding.Tests
         }
 
         [Fact]
-        public void MarriedCoupleAddsAGuest()
+        public void MarriedCoupleAddsAGuestWhoLogsInWithTheLastFourDigits()
         {
             var screen = Phone.RunAs(Phone.LogInAsMarried, "tap All guests", "tap ic_add.png", "type Last name Ferrand",
-                                     "type Phone 0611223344", "pick Table Wisteria", "tap save_24dp.png");
+                                     "type Phone 0611223344", "pick Table Wisteria", "tap save_24dp.png", "back", "tap Sign out",
+                                     "type Phone number 0611223344", "type Code 3344", "tap Sign in");
 
             Assert.Contains("[save_24dp.png]", screen.After("pick Table Wisteria"));
             Assert.Contains("- Ferrand | 0611223344 | Table: Wisteria", screen.After("tap save_24dp.png"));
+            Assert.Contains("(Your invitation)", screen.After("tap Sign in"));
+        }
+
+        [Fact]
+        public void AdministratorReloadsButDoesNotAddGuests()
+        {
+            var screen = Phone.RunAs(new[] { "type Phone number 0639982345", "type Code 2345", "tap Sign in" }, "tap All guests");
+
+            var list = screen.After("tap All guests");
+            Assert.Contains("[Reload guests]", list);
+            Assert.DoesNotContain("(ic_add.png)", list);
         }
 
         [Fact]
@@ -76,6 +88,15 @@ namespace Wedding.Tests
             Assert.Contains("- Yann Dorvenn | 0639987812", list);
             Assert.Contains("- Maëlle Trévarin | 0639988923", list);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(list.Substring(list.LastIndexOf("=== Guests ===")), "Nadia Querivel"));
+        }
+
+        [Fact]
+        public void ReloadedGuestsLogInWithTheLastFourDigits()
+        {
+            var screen = Phone.RunAs(Phone.LogInAsMarried, "tap All guests", "tap Reload guests", "Yes", "back", "tap Sign out",
+                                     "type Phone number 0639987812", "type Code 7812", "tap Sign in");
+
+            Assert.Contains("(Your invitation)", screen.After("tap Sign in"));
         }
 
         [Fact]

@@ -20,6 +20,15 @@ namespace Wedding.Tests
         }
 
         [Fact]
+        public void AdministratorsSeeAllWishesButWriteNone()
+        {
+            var list = Phone.RunAs(new[] { "type Phone number 0639982345", "type Code 2345", "tap Sign in" }, "tap All wishes").After("tap All wishes");
+
+            Assert.Contains("=== All wishes ===", list);
+            Assert.DoesNotContain("(ic_add.png)", list);
+        }
+
+        [Fact]
         public void NewWishIsSavedListedAndCounted()
         {
             var screen = Phone.RunAs(Phone.LogInAsGuest, "tap Wishes", "tap ic_add.png", "type Write your wishes here Be happy forever!",
