@@ -1,4 +1,4 @@
-// Stand-in for XamForms.Controls.Calendar (not served by any registry here): holds the dates and look it is given; the device chooses dates through ChooseDate.
+// Stand-in for XamForms.Controls.Calendar (not served by any registry here): holds the dates and look it is given (the phone prints them).
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
@@ -91,18 +91,6 @@ namespace XamForms.Controls
         {
             get { return (Color)GetValue(TitleRightArrowTextColorProperty); }
             set { SetValue(TitleRightArrowTextColorProperty, value); }
-        }
-
-        /// <summary>
-        /// What a tap on a day does: selects the date and executes DateCommand with it.
-        /// </summary>
-        public void ChooseDate(DateTime date)
-        {
-            SelectedDate = date;
-            if (DateCommand?.CanExecute(date) == true)
-            {
-                DateCommand.Execute(date);
-            }
         }
     }
 }
