@@ -19,7 +19,8 @@ namespace Wedding.Controls
 		private double xOffset, yOffset;
 		private double valueX, valueY;
 		/// <summary>
-		/// Lock a gesture to the first axis that moves; cleared only in HandleTouchEnd.
+		/// Lock a gesture to the first axis that moves; cleared when a pan starts and in
+		/// HandleTouchEnd.
 		/// </summary>
 		private bool IsTurnX, IsTurnY;
 		private SwipeDirection _swipeDirection;
@@ -122,7 +123,13 @@ namespace Wedding.Controls
 			}
 			else
 			{
-				Content.AnchorX = Content.AnchorY = 0.5;
+				// 4x about the centre: the top-left pivot that the pinch and pan handlers assume,
+				// shifted back by 1.5 times the size, and the stored scale and offsets follow.
+				Content.AnchorX = Content.AnchorY = 0;
+				currentScale = 4;
+				xOffset = -Content.Width * 1.5;
+				yOffset = -Content.Height * 1.5;
+				Content.TranslateTo(xOffset, yOffset, 250, Easing.CubicInOut);
 				Content.ScaleTo(4, 250, Easing.CubicInOut);
 			}
 		}
@@ -130,13 +137,13 @@ namespace Wedding.Controls
 		private void RestoreScaleValues()
 		{
 			Content.ScaleTo(1, 250, Easing.CubicInOut);
-			Content.TranslateTo(0.5, 0.5, 250, Easing.CubicInOut);
+			Content.TranslateTo(0, 0, 250, Easing.CubicInOut);
 
 			// Resets the stored scale and offsets so the next pinch or pan starts from the
 			// restored state.
 			currentScale = 1f;
-			Content.TranslationX = 0.5;
-			Content.TranslationY = 0.5;
+			Content.TranslationX = 0;
+			Content.TranslationY = 0;
 			xOffset = Content.TranslationX;
 			yOffset = Content.TranslationY;
 		}
@@ -203,6 +210,10 @@ namespace Wedding.Controls
 					// makes the drag relative.
 					startX = e.TotalX;
 					startY = e.TotalY;
+					// A new gesture starts with no axis lock and no direction, whatever the last
+					// one left.
+					IsTurnX = IsTurnY = false;
+					_swipeDirection = SwipeDirection.None;
 					break;
 				case GestureStatus.Running:
 					// How far the enlarged content overhangs the container; at 1x this is 0, so
