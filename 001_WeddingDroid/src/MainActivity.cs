@@ -161,15 +161,17 @@ namespace Wedding.Droid
             {
                 try
                 {
-                    if (v is ImageView imageView)
+                    // The action menu item is a text view, and its icon one of its compound drawables.
+                    if (v is TextView textView)
                     {
-                        Drawable imageViewDrawable = imageView.Drawable;
-
-                        if (imageViewDrawable != null)
+                        foreach (Drawable imageViewDrawable in textView.GetCompoundDrawables())
                         {
-                            // SrcIn keeps the icon's alpha shape and replaces every visible pixel
-                            // with white, so icons of any original colour come out white.
-                            imageViewDrawable.SetColorFilter(Color.White, PorterDuff.Mode.SrcIn);
+                            if (imageViewDrawable != null)
+                            {
+                                // SrcIn keeps the icon's alpha shape and replaces every visible pixel
+                                // with white, so icons of any original colour come out white.
+                                imageViewDrawable.SetColorFilter(Color.White, PorterDuff.Mode.SrcIn);
+                            }
                         }
                     }
                 }
@@ -192,7 +194,11 @@ namespace Wedding.Droid
             base.OnCreate(savedInstanceState);
 
             // The crash handlers are registered before the libraries are initialised so that a
-            // failure during their setup is still written to the log.
+            // failure during their setup is still written to the log. They are removed first, so
+            // that a recreated activity does not add them once more.
+            AppDomain.CurrentDomain.UnhandledException -= CurrentDomainOnUnhandledException;
+            TaskScheduler.UnobservedTaskException -= TaskSchedulerOnUnobservedTaskException;
+            AndroidEnvironment.UnhandledExceptionRaiser -= OnAndroidEnvironmentUnhandledExceptionRaiser;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainOnUnhandledException;
             TaskScheduler.UnobservedTaskException += TaskSchedulerOnUnobservedTaskException;
             AndroidEnvironment.UnhandledExceptionRaiser += OnAndroidEnvironmentUnhandledExceptionRaiser;
@@ -273,7 +279,7 @@ namespace Wedding.Droid
             LogUnhandledException(newExc);
         }
 
-        private void OnAndroidEnvironmentUnhandledExceptionRaiser(object sender, RaiseThrowableEventArgs unhandledExceptionEventArgs)
+        private static void OnAndroidEnvironmentUnhandledExceptionRaiser(object sender, RaiseThrowableEventArgs unhandledExceptionEventArgs)
         {
             var newExc = new Exception("OnAndroidEnvironmentUnhandledExceptionRaiser", unhandledExceptionEventArgs.Exception);
             LogUnhandledException(newExc);

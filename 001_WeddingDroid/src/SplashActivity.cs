@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using Android.App;
 using Android.OS;
 using Plugin.CloudFirestore;
@@ -12,20 +14,28 @@ namespace Wedding.Droid
     [Activity(Label = "Wedding", NoHistory = true, Theme = "@style/Theme.Splash", Icon = "@drawable/ic_logo", MainLauncher = true)]
     public class SplashActivity : Activity
     {
-        protected override void OnCreate(Bundle bundle)
+        protected override async void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
             // The Firestore settings have to be set before any other Firestore call, so this runs
-            // before MainActivity starts.
-            SignInWithFirebase();
+            // before MainActivity starts, once the sign-in has ended.
+            await SignInWithFirebase();
             StartActivity(typeof(MainActivity));
         }
-        private async void SignInWithFirebase()
+        private async Task SignInWithFirebase()
         {
             CrossCloudFirestore.Current.Instance.FirestoreSettings.IsPersistenceEnabled = true;
             CrossCloudFirestore.Current.Instance.FirestoreSettings.AreTimestampsInSnapshotsEnabled = true;
-            var authResult = await CrossFirebaseAuth.Current.Instance
-                  .SignInWithEmailAndPasswordAsync(App.DefaultEmail, App.DefaultCode);
+            try
+            {
+                var authResult = await CrossFirebaseAuth.Current.Instance
+                      .SignInWithEmailAndPasswordAsync(App.DefaultEmail, App.DefaultCode);
+            }
+            catch (Exception e)
+            {
+                // Without a network, say, the app starts signed out; logging in signs in again.
+                Android.Util.Log.Error("IR", "Sign-in failed: {0}", e.Message);
+            }
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Wedding.Droid.Platform
                 var dateEnd = GetDateTimeMS(end);
 
                 Intent calIntent = new Intent(Intent.ActionInsert);
-                calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.CalendarId, _calendarIds++);
+                calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.CalendarId, _calendarIds);
                 calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.Title, evt.FormattedTitle);
                 calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.Description, evt.FormattedProgram);
                 calIntent.PutExtra(CalendarContract.ExtraEventBeginTime, dateBegin);

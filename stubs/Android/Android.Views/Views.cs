@@ -67,6 +67,16 @@ namespace Android.Widget
         public Drawable Drawable { get; }
     }
 
+    public class TextView : Views.View
+    {
+        public TextView(Context context) : base(context)
+        {
+        }
+
+        /// <summary>Left, top, right and bottom; a view that draws nothing has none.</summary>
+        public Drawable[] GetCompoundDrawables() => new Drawable[4];
+    }
+
     public class EditText : Views.View
     {
         public EditText(Context context) : base(context)
