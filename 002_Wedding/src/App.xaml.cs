@@ -81,11 +81,10 @@ namespace Wedding
         private static void UnhandledException(Exception exception, bool terminating)
         {
             // GetService is called from the static handlers, so errors raised before the locator
-            // is set up reach this point too; later calls use the null-conditional operator but
-            // LogException does not.
+            // is set up reach this point too, and the logger may be null.
             var logger = GetService<ILoggerFacade>();
 
-            logger.LogException(exception);
+            logger?.LogException(exception);
 
             if (terminating)
             {

@@ -1,12 +1,19 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Plugin.CloudFirestore;
 using Wedding.Infrastructure.Events;
 using Wedding.Infrastructure.Models;
+using Wedding.Infrastructure.Navigation;
 using Wedding.Services;
 using Wedding.ViewModels;
+using Wedding.ViewModels.Common;
+using Wedding.Views;
+using Wedding.Views.Common;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Wedding.Tests
@@ -55,6 +62,39 @@ namespace Wedding.Tests
             aggregator.GetEvent<GuestChangedEvent>().Unsubscribe(subscriber.OnGuestChanged);
             aggregator.GetEvent<GuestChangedEvent>().Publish(new EntityChangedEvent<Guest>(new Guest { Id = "g2" }, DocumentChangeType.Added));
             Assert.False(subscriber.Received.Wait(300));
+        }
+
+        [Fact]
+        public async Task NavigationTellsThePageBeingLeftAndPopsItBack()
+        {
+            Assert.True(await ViewModelLocator.Resolve<IReportServiceProvider>().LogIn(null, "0639981234", 1234));
+            var navigation = ViewModelLocator.Resolve<INavigationService>();
+            Application.Current.MainPage = new MainNavigationView(new ContentPage());
+            Assert.False(navigation.CanNavigateBack);
+
+            await navigation.NavigateToAsync<GuestViewModel>(new NavigationParameters { { "guestId", "guest3" } });
+            Assert.True(navigation.CanNavigateBack);
+            var back = new NavigationParameters();
+            await navigation.NavigateBackAsync(back);
+            Assert.Equal("guest3", back["guestId"]);
+
+            await navigation.NavigateToAsync<GuestViewModel>(new NavigationParameters { { "guestId", "guest3" } });
+            Assert.IsType<GuestPage>(await navigation.PopAsync(false));
+        }
+
+        [Fact]
+        public async Task ImagesGivenAsBytesLoadMoreThanOnce()
+        {
+            var bytes = new byte[] { 1, 2, 3 };
+            var sources = new[] { Helpers.ImageHelper.LoadImage(bytes, null), (ImageSource)new Extensions.ImageResourceExtension { Source = bytes }.ProvideValue(null) };
+            foreach (StreamImageSource source in sources)
+                for (int i = 0; i < 2; i++)
+                    using (var stream = await source.Stream(CancellationToken.None))
+                    using (var copy = new MemoryStream())
+                    {
+                        stream.CopyTo(copy);
+                        Assert.Equal(bytes, copy.ToArray());
+                    }
         }
 
         private class Subscriber

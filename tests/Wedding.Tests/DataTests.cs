@@ -7,6 +7,9 @@ using Wedding.Infrastructure.Events;
 using Wedding.Infrastructure.Models;
 using Wedding.Services;
 using Wedding.ViewModels;
+using Wedding.ViewModels.Common;
+using Wedding.ViewModels.OurStory;
+using Wedding.Views;
 using Xamarin.Forms;
 using Xunit;
 
@@ -26,12 +29,14 @@ namespace Wedding.Tests
             Assert.Equal("Nadia", service.ConnectedGuest.FirstName);
 
             EntityChangedEvent<Table> tableChange = null;
-            Action<EntityChangedEvent<Table>> onTableChanged = change => tableChange = change;
+            int tableChanges = 0;
+            Action<EntityChangedEvent<Table>> onTableChanged = change => { tableChange = change; tableChanges++; };
             aggregator.GetEvent<TableChangedEvent>().Subscribe(onTableChanged, ThreadOption.PublisherThread);
 
             var guest = await service.NewGuest(new Guest { LastName = "Kervan", Phone = "0639980001", TableName = "Mimosa" });
 
             Assert.Contains(guest.Id, (await service.GetTableByName("Mimosa")).Guests);
+            Assert.Equal(1, tableChanges);
             Assert.Equal(DocumentChangeType.Modified, tableChange.ChangeType);
             Assert.Contains(guest.Id, tableChange.Entity.Guests);
         }
@@ -89,6 +94,50 @@ namespace Wedding.Tests
                 pages++;
             }
             Assert.Equal(23, pages);
+        }
+
+        /// <summary>
+        /// Opens the view model's page from a root page, as the app navigates, and gives its view model.
+        /// </summary>
+        private static async Task<TViewModel> Open<TViewModel>(string phone, int code) where TViewModel : ViewModelBase
+        {
+            Assert.True(await ViewModelLocator.Resolve<IReportServiceProvider>().LogIn(null, phone, code));
+            Application.Current.MainPage = new MainNavigationView(new ContentPage());
+            await ViewModelLocator.Resolve<INavigationService>().NavigateToAsync<TViewModel>();
+            return (TViewModel)((NavigationPage)Application.Current.MainPage).CurrentPage.BindingContext;
+        }
+
+        [Fact]
+        public async Task GuestsWithoutAPhoneAreAllGrouped()
+        {
+            var service = ViewModelLocator.Resolve<IReportServiceProvider>();
+            Assert.True(await service.LogIn(null, "0639981234", 1234));
+            await service.NewGuest(new Guest { LastName = "Kervan", TableName = "Orchid" });
+            await service.NewGuest(new Guest { LastName = "Lannic", TableName = "Orchid" });
+
+            var grouped = await Open<GroupedGuestsViewModel>("0639981234", 1234);
+            Assert.Equal(2, grouped.Guests.Single(g => g.LongName == "Orchid").Count);
+        }
+
+        [Fact]
+        public void AnEditedGuestStaysSavableWhenAnotherPropertyChanges()
+        {
+            var edit = ViewModelLocator.Resolve<GuestEditViewModel>();
+            edit.LastName = "Kervan";
+            edit.Password = 1234;
+            Assert.True(edit.HasChanged);
+        }
+
+        [Fact]
+        public async Task AClosedPhotoPageNoLongerFollowsThePhotos()
+        {
+            var photos = await Open<OurPhotosViewModel>("0639984567", 4567);
+            var shown = photos.Photos;
+            Assert.NotEmpty(shown);
+
+            await ((NavigationPage)Application.Current.MainPage).PopAsync();
+            await ViewModelLocator.Resolve<IReportServiceProvider>().PreloadPhotosAsync(true);
+            Assert.Same(shown, photos.Photos);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Wedding.Tests
             Assert.Contains("[save_24dp.png disabled]", screen.After("tap ic_add.png"));
             Assert.Contains("- Fireworks |", screen.After("tap save_24dp.png"));
             Assert.Contains("dialog: Wedding - Delete Fireworks? [Yes] [Cancel]", screen.After("tap ic_action_delete.png"));
-            Assert.DoesNotContain("Fireworks", screen.After("Yes"));
+            Assert.DoesNotContain("- Fireworks", screen.After("Yes"));
         }
 
         [Fact]

@@ -50,11 +50,13 @@ namespace Wedding.Tests
         public void MarriedCoupleAddsAGuestWhoLogsInWithTheLastFourDigits()
         {
             var screen = Phone.RunAs(Phone.LogInAsMarried, "tap All guests", "tap ic_add.png", "type Last name Ferrand",
-                                     "type Phone 0611223344", "pick Table Wisteria", "tap save_24dp.png", "back", "tap Sign out",
-                                     "type Phone number 0611223344", "type Code 3344", "tap Sign in");
+                                     "type Phone 06-11-22-33-44", "pick Table Wisteria", "tap save_24dp.png", "back", "tap Sign out",
+                                     "type Phone number 06-11-22-33-44", "type Code 3344", "tap Sign in");
 
             Assert.Contains("[save_24dp.png]", screen.After("pick Table Wisteria"));
-            Assert.Contains("- Ferrand | 0611223344 | Table: Wisteria", screen.After("tap save_24dp.png"));
+            var list = screen.After("tap save_24dp.png");
+            list = list.Substring(0, list.IndexOf("> back"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(list.Substring(list.LastIndexOf("=== Guests ===")), "- Ferrand \\| 06-11-22-33-44 \\| Table: Wisteria"));
             Assert.Contains("(Your invitation)", screen.After("tap Sign in"));
         }
 
@@ -86,7 +88,7 @@ namespace Wedding.Tests
 
             var list = screen.After("Yes");
             Assert.Contains("- Yann Dorvenn | 0639987812", list);
-            Assert.Contains("- Maëlle Trévarin | 0639988923", list);
+            Assert.Contains("- Maëlle Trévarin | 06-39-98-89-23", list);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(list.Substring(list.LastIndexOf("=== Guests ===")), "Nadia Querivel"));
         }
 

@@ -20,12 +20,13 @@ namespace Wedding.Tests
         [Fact]
         public void TablesAreEditedAddedAndDeleted()
         {
-            var screen = Phone.RunAs(Phone.LogInAsMarried, "tap Tables", "tap Lilac", "tap ic_edit.png", "type Number 0", "type Number 7",
+            var screen = Phone.RunAs(Phone.LogInAsMarried, "tap Tables", "tap Lilac", "tap ic_edit.png", "type Notes Near the window", "type Number 0", "type Number 7",
                                      "tap save_24dp.png", "back", "tap ic_add.png", "type Name Jasmine", "tap save_24dp.png",
                                      "tap Wisteria", "tap ic_edit.png", "tap ic_action_delete.png", "Yes", "back");
 
             Assert.Contains("[Number: 3]", screen.After("tap Lilac"));
-            Assert.Contains("[save_24dp.png disabled]", screen.After("type Number 0"));
+            var zero = screen.After("type Number 0");
+            Assert.Contains("[save_24dp.png disabled]", zero.Substring(0, zero.IndexOf("> type Number 7")));
             Assert.Contains("toast: Operation completed", screen.After("type Number 7"));
             Assert.Contains("[Number: 5]", screen.After("tap ic_add.png"));
             Assert.Contains("- Jasmine |", screen.After("type Name Jasmine"));

@@ -31,13 +31,15 @@ namespace Wedding.Tests
         [Fact]
         public void NewWishIsSavedListedAndCounted()
         {
-            var screen = Phone.RunAs(Phone.LogInAsGuest, "tap Wishes", "tap ic_add.png", "type Write your wishes here Be happy forever!",
-                                     "tap save_24dp.png", "back");
+            // Signed in a second time, as after a sign out.
+            var screen = Phone.RunAs(Phone.LogInAsGuest, "tap Sign out", "tap Sign in", "tap Wishes", "tap ic_add.png",
+                                     "type Write your wishes here Be happy forever!", "tap save_24dp.png", "back");
 
             Assert.Contains("[save_24dp.png disabled]", screen.After("tap ic_add.png"));
             var saved = screen.After("tap save_24dp.png");
             Assert.Contains("- Nadia Querivel |", saved);
-            Assert.Contains("Be happy forever!", saved);
+            var list = saved.Substring(0, saved.IndexOf("> back"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(list.Substring(list.LastIndexOf("=== Wishes ===")), "Be happy forever!"));
             Assert.Contains("toast: Operation completed", saved);
             Assert.Contains("(Wishes)\n<4 Red>", screen.After("back"));
         }

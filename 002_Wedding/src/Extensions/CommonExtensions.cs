@@ -46,9 +46,8 @@ namespace Wedding.Extensions
             var cancellationToken = System.Threading.CancellationToken.None;
 
             // Blocks until the stream is produced, with no way to cancel.
-            var stream = streamImageSource.Stream.Invoke(cancellationToken).Result;
-
-            return stream.ReadBytes();
+            using (var stream = streamImageSource.Stream.Invoke(cancellationToken).Result)
+                return stream.ReadBytes();
         }
 
         public static StreamImageSource AsImageSource(this byte[] byteArray)

@@ -66,7 +66,7 @@ namespace Wedding.Extensions
             // Keys ignore case under the current culture. A repeated key keeps the last value.
             Dictionary<string, string> keyValues = new Dictionary<string, string>(StringComparer.CurrentCultureIgnoreCase);
 
-            foreach (var attribute in attributes)
+            foreach (var attribute in attributes ?? new KeyValueAttribute[0])
             {
                 keyValues[attribute.Key] = attribute.Value;
             }

@@ -25,11 +25,9 @@ namespace Wedding.Extensions
 
                 var bytes = (byte[])Source;
 
-                var stream = new MemoryStream(bytes);
-
-                // The stream is created once, outside the factory, so every call to the factory
-                // returns that same instance.
-                return ImageSource.FromStream(() => stream);
+                // Each call to the factory makes a new stream over the bytes, so the image can be
+                // loaded more than once.
+                return ImageSource.FromStream(() => new MemoryStream(bytes));
             }
             catch
             {

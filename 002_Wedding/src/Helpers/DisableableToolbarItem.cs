@@ -28,6 +28,12 @@ namespace Wedding.Helpers
                     IconImageSource = null;
                 }
             }
+            else if (propertyName == IconImageSourceProperty.PropertyName && !IsEnabled && IconImageSource != null)
+            {
+                // An icon given while disabled is kept for the enable, and stays hidden until then.
+                _fileImageSource = IconImageSource;
+                IconImageSource = null;
+            }
 
             base.OnPropertyChanged(propertyName);
         }

@@ -19,10 +19,9 @@ namespace Wedding.Helpers
                 if (bytes == null || bytes.Length == 0)
                     return LoadImage(defaultImage);
 
-                var memoryStream = new MemoryStream(bytes);
-                // The stream is created once, outside the factory, so every call to the factory
-                // returns that same instance.
-                return ImageSource.FromStream(() => memoryStream);
+                // Each call to the factory makes a new stream over the bytes, so the image can be
+                // loaded more than once.
+                return ImageSource.FromStream(() => new MemoryStream(bytes));
             }
             catch
             {

@@ -41,7 +41,7 @@ namespace Wedding.Services
             {
                 var mainPage = Application.Current.MainPage as NavigationPage;
                 if (mainPage == null) return false;
-                return mainPage.Navigation.NavigationStack.Count > 0;
+                return mainPage.Navigation.NavigationStack.Count > 1;
             }
         }
 
@@ -61,10 +61,9 @@ namespace Wedding.Services
 
             if (navigationPage != null)
             {
-                await navigationPage.Navigation.PopAsync(animated).ConfigureAwait(false);
+                return await navigationPage.Navigation.PopAsync(animated).ConfigureAwait(false);
             }
 
-            // Always returns null, even after popping.
             return null;
         }
 
@@ -126,14 +125,15 @@ namespace Wedding.Services
         /// <param name="parameters">Active NavigationParameters for the transition.</param>
         public async Task NavigateBackAsync(INavigationParameters parameters)
         {
-            // Raise the "NavigateFrom" event.
-            await InternalNavigateFrom(parameters).ConfigureAwait(false);
+            // Raise the "NavigateFrom" event. The awaits keep the caller's (the UI thread's) context,
+            // so the pages and view models are touched there.
+            await InternalNavigateFrom(parameters);
 
             var mainPage = Application.Current.MainPage;
             if (mainPage is NavigationPage)
             {
                 var navigationPage = (NavigationPage)mainPage;
-                await navigationPage.Navigation.PopAsync().ConfigureAwait(false);
+                await navigationPage.Navigation.PopAsync();
 
                 // Raise the "NavigateTo" event.
                 var currentPageViewModel = navigationPage?.CurrentPage.BindingContext as ViewModelBase;
@@ -182,7 +182,8 @@ namespace Wedding.Services
 
         async Task InternalNavigateFrom(INavigationParameters parameters)
         {
-            var previousViewModel = PreviousPageViewModel;
+            // The page being left is the one on top, before the push or the pop.
+            var previousViewModel = (Application.Current.MainPage as NavigationPage)?.CurrentPage?.BindingContext as ViewModelBase;
             if (previousViewModel != null)
             {
                 await previousViewModel.RaiseNavigate(NavigationMode.From, parameters).ConfigureAwait(false);
@@ -191,8 +192,9 @@ namespace Wedding.Services
 
         async Task InternalNavigateToAsync(Type viewModelType, INavigationParameters parameters)
         {
-            // Raise the "NavigateFrom" event.
-            await InternalNavigateFrom(parameters).ConfigureAwait(false);
+            // Raise the "NavigateFrom" event. The awaits keep the caller's (the UI thread's) context,
+            // so the page is created, shown and told of the navigation there.
+            await InternalNavigateFrom(parameters);
 
             Page newPage = CreatePage(viewModelType);
 
@@ -206,7 +208,7 @@ namespace Wedding.Services
                 var mainPage = Application.Current.MainPage as MainNavigationView;
 
                 if (mainPage != null)
-                    await mainPage.PushAsync(newPage).ConfigureAwait(false);
+                    await mainPage.PushAsync(newPage);
                 else
                     Application.Current.MainPage = new CustomNavigationView(newPage);
             }

@@ -47,6 +47,7 @@ namespace Wedding.Services
         private ICollectionReference Wishes { get; set; }
         private IStorageReference RootStorage { get; set; }
 
+        private bool _listenersRegistered;
         private ObservableCollection<PhotoEntry> _loadedPhotos;
         public ObservableCollection<PhotoEntry> LoadedPhotos
         {
@@ -487,6 +488,12 @@ namespace Wedding.Services
 
         private void RegisterListeners()
         {
+            // Once for the service's lifetime, so that a second login does not publish each
+            // change twice.
+            if (_listenersRegistered)
+                return;
+            _listenersRegistered = true;
+
             Guests.AddSnapshotListener(HandleDocumentChange<GuestChangedEvent, Guest>);
             Wishes.AddSnapshotListener(HandleDocumentChange<WishesChangedEvent, WishesEntry>);
             Tables.AddSnapshotListener(HandleDocumentChange<TableChangedEvent, Table>);

@@ -113,11 +113,12 @@ namespace Wedding.ViewModels
             BeginLoading(SR.label_connecting);
             try
             {
-                var user = _authenticationService.CurrentUser ?? await GetFirebaseUserAsync().ConfigureAwait(false);
+                // The awaits resume on the UI thread, where the bound status and code are set.
+                var user = _authenticationService.CurrentUser ?? await GetFirebaseUserAsync();
                 if (user != null)
                 {
                     var serviceProvider = App.GetService<IReportServiceProvider>();
-                    if (serviceProvider != null && await serviceProvider.LogIn(user, Phone, int.Parse(Password)).ConfigureAwait(false))
+                    if (serviceProvider != null && await serviceProvider.LogIn(user, Phone, int.Parse(Password)))
                     {
                         await RunOnMainThreadAsync(() => NavigationService.NavigateToAsync<MainViewModel>()).ConfigureAwait(false);
 

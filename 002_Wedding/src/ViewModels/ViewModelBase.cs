@@ -26,6 +26,7 @@ namespace Wedding.ViewModels
         private string _icon = string.Empty;
         private string _statusIcon = ConnectionStatusImageOff;
         private string _loadingMessage = SR.label_loading;
+        private EventHandler<ConnectivityChangedEventArgs> _connectivityChanged;
         protected readonly IDialogService DialogService;
         protected readonly INavigationService NavigationService;
         protected readonly ILoggerFacade Logger;
@@ -96,11 +97,13 @@ namespace Wedding.ViewModels
         {
             Connected = CrossConnectivity.Current.IsConnected;
             StatusIcon = Connected ? ConnectionStatusImageOn : ConnectionStatusImageOff;
-            CrossConnectivity.Current.ConnectivityChanged += (s, e) =>
+            // Kept so that Destroy can remove it, and the view model is not held by the plug-in.
+            _connectivityChanged = (s, e) =>
             {
                 Connected = e.IsConnected;
                 StatusIcon = Connected ? ConnectionStatusImageOn : ConnectionStatusImageOff;
             };
+            CrossConnectivity.Current.ConnectivityChanged += _connectivityChanged;
         }
 
         protected virtual Task OnNavigatedTo(INavigationParameters parameters)
@@ -115,8 +118,7 @@ namespace Wedding.ViewModels
 
         protected void BeginLoading(string text = null)
         {
-            Interlocked.Increment(ref _loadingCounter);
-            if (_loadingCounter == 1)
+            if (Interlocked.Increment(ref _loadingCounter) == 1)
                 RunOnMainThread(() => { DialogService.ShowLoading(text ?? _loadingMessage ?? SR.label_loading); });
         }
 
@@ -132,8 +134,7 @@ namespace Wedding.ViewModels
             }
             else
             {
-                Interlocked.Decrement(ref _loadingCounter);
-                if (_loadingCounter <= 0)
+                if (Interlocked.Decrement(ref _loadingCounter) <= 0)
                     RunOnMainThread(() => { DialogService.HideLoading(); });
             }
         }
@@ -148,6 +149,7 @@ namespace Wedding.ViewModels
 
         public virtual void Destroy()
         {
+            CrossConnectivity.Current.ConnectivityChanged -= _connectivityChanged;
             Logger.LogDebug($"{Title} is being Destroyed!");
         }
 
@@ -197,7 +199,15 @@ namespace Wedding.ViewModels
             {
                 if (await DisplayDialog(title, message, acceptButtonText, cancellationButtonText).ConfigureAwait(false))
                 {
-                    await Task.Factory.StartNew(async () => await onConfirmFunc.Invoke().ConfigureAwait(false)).ConfigureAwait(false);
+                    // Unwrap awaits the confirmed work itself, so a failure in it is logged here.
+                    try
+                    {
+                        await Task.Factory.StartNew(async () => await onConfirmFunc.Invoke().ConfigureAwait(false)).Unwrap().ConfigureAwait(false);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.LogException(ex);
+                    }
                 }
             });
         }

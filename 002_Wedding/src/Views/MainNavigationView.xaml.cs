@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Wedding.Controls;
+using Wedding.ViewModels;
 
 namespace Wedding.Views
 {
@@ -21,6 +22,9 @@ namespace Wedding.Views
             // This fixes the bug with Xamarin Forms: https://github.com/xamarin/Xamarin.Forms/issues/7259
 			if (root is ViewPage page)
 				Xamarin.Forms.NavigationPage.SetHasNavigationBar(page, page.HasNavigationBar);
+
+			// A page taken off the stack ends its view model's subscriptions.
+			Popped += (s, e) => (e.Page.BindingContext as ViewModelBase)?.Destroy();
 
 		}
     }

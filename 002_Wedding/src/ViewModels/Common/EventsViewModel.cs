@@ -68,9 +68,9 @@ namespace Wedding.ViewModels.Common
             // null lookup.
             CanAddNew = serviceProvider.ConnectedGuest != null && UserHelper.IsAdmin(serviceProvider.ConnectedGuest);
 
-            // Change notifications arrive on a background thread, so the handler must move the UI
-            // update onto the main thread.
-            Aggregator.GetEvent<EventChangedEvent>().Subscribe(OnEventChanged, ThreadOption.BackgroundThread);
+            // Change notifications are handled on the UI thread, where the events are loaded and
+            // filtered.
+            Aggregator.GetEvent<EventChangedEvent>().Subscribe(OnEventChanged, ThreadOption.UIThread);
         }
 
         public ObservableCollection<Event> Events
@@ -88,24 +88,27 @@ namespace Wedding.ViewModels.Common
             get { return _searchText; }
             set { SetProperty(ref _searchText, value); }
         }
-        protected override Task OnNavigatedTo(INavigationParameters parameters)
+        protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
             try
             {
                 BeginLoading();
-                // LoadContent is async void and not awaited, so EndLoading runs before the events
-                // have arrived.
-                LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+                // Loading ends once the events have arrived.
+                await LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
                 EndLoading();
             }
 
-            return base.OnNavigatedTo(parameters);
+            await base.OnNavigatedTo(parameters);
         }
 
-        private async void LoadContent(bool force)
+        private async Task LoadContent(bool force)
         {
             // Already loaded events are kept unless a reload is forced, which avoids a fetch on
             // every return to the page.
@@ -115,8 +118,8 @@ namespace Wedding.ViewModels.Common
             }
 
             // The argument is true for non-admins, so they and admins may get different event sets
-            // from the service.
-            var events = await ServiceProvider.GetEvents(!UserHelper.IsAdmin(ServiceProvider.ConnectedGuest)).ConfigureAwait(false);
+            // from the service. Resumes on the caller's (the UI) thread, where the list is filtered.
+            var events = await ServiceProvider.GetEvents(!UserHelper.IsAdmin(ServiceProvider.ConnectedGuest));
 
             // Events are sorted by Index once here; items added later by live updates go to the
             // front instead.
@@ -160,7 +163,7 @@ namespace Wedding.ViewModels.Common
 
             }
         }
-        private void RefreshContent()
+        private async void RefreshContent()
         {
             // A refresh already under way is skipped so two loads do not race.
             if (IsBusy)
@@ -173,7 +176,11 @@ namespace Wedding.ViewModels.Common
                 StartRefreshing();
                 BeginLoading();
 
-                LoadContent(true);
+                await LoadContent(true);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
@@ -193,17 +200,25 @@ namespace Wedding.ViewModels.Common
         }
 
         /// <summary>
-        /// Keeps _allEvents in step with remote changes and then filters again on the main thread.
+        /// Keeps _allEvents in step with remote changes and then filters again, on the main thread.
         /// </summary>
         private void OnEventChanged(EntityChangedEvent<Event> args)
         {
+            // Before the first load there is no list to update; that load brings the change.
+            if (_allEvents == null)
+            {
+                return;
+            }
+
             try
             {
                 BeginLoading();
 
                 if (args.ChangeType == DocumentChangeType.Added)
                 {
-                    // New events go first so they show at the top, before the Index ordering.
+                    // New events go first so they show at the top, before the Index ordering; one
+                    // that a reload already brought is not listed twice.
+                    _allEvents.RemoveAll(v => v.Id == args.Entity.Id);
                     _allEvents.Insert(0, args.Entity);
                 }
                 else if (args.ChangeType == DocumentChangeType.Removed)

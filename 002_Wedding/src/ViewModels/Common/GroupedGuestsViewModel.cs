@@ -41,7 +41,7 @@ namespace Wedding.ViewModels.Common
 			Icon = "ic_action_cardcheck.png";
             CanAddNew = UserHelper.IsMarried(serviceProvider.ConnectedGuest);
             CanReloadGuests = UserHelper.IsAdmin(serviceProvider.ConnectedGuest);
-			// Any guest change reloads the whole list on a background thread; Destroy removes this
+			// Any guest change fetches the whole list on a background thread; Destroy removes this
 			// subscription.
 			Aggregator.GetEvent<GuestChangedEvent>().Subscribe(OnGuestChanged, ThreadOption.BackgroundThread);
 		}
@@ -70,33 +70,37 @@ namespace Wedding.ViewModels.Common
 			set => SetProperty(ref _searchText, value);
 		}
 
-        protected override Task OnNavigatedTo(INavigationParameters parameters)
+        protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
             try
             {
                 BeginLoading();
 
-                // LoadContent is async void and is not awaited, so the loading state ends before
-                // the guests arrive.
-                LoadContent(parameters.ContainsKey("reload") &&
+                // The loading state ends once the guests have arrived.
+                await LoadContent(parameters.ContainsKey("reload") &&
                             (bool)parameters["reload"]);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
                 EndLoading();
             }
       
-            return base.OnNavigatedTo(parameters);
+            await base.OnNavigatedTo(parameters);
         }
 
-        private async void LoadContent(bool force)
+        private async Task LoadContent(bool force)
         {
             // Guests already shown are kept unless a reload is forced; an empty list always
             // triggers a load.
             if (_guests != null && _guests.Count > 0 && !force)
                 return;
 
-            IEnumerable<Guest> guests = await ServiceProvider.GetGuests().ConfigureAwait(false);
+            // Resumes on the caller's (the UI) thread, where the groups are rebuilt and filtered.
+            IEnumerable<Guest> guests = await ServiceProvider.GetGuests();
             _allGuests = new List<Grouping<Guest>>();
             // The backing field is cleared without raising a change notification; the view keeps
             // its old list until ApplyFilter assigns Guests.
@@ -119,8 +123,8 @@ namespace Wedding.ViewModels.Common
                 _allGuests.Add(group);
             }
 
-            // Adding guest
-            if (group.All(v => v.Phone != value.Phone)) // Forbid duplication
+            // Adding guest; guests without a phone are never taken for duplicates of each other
+            if (value.Phone == null || group.All(v => v.Phone != value.Phone)) // Forbid duplication
             {
                 if (insert)
                     group.Insert(0, value);
@@ -159,7 +163,7 @@ namespace Wedding.ViewModels.Common
 			catch { }
 		}
 
-        private void RefreshContent()
+        private async void RefreshContent()
         {
             // A refresh that starts while loading is ignored.
             if (IsBusy)
@@ -170,7 +174,11 @@ namespace Wedding.ViewModels.Common
                 StartRefreshing();
                 BeginLoading();
 
-                LoadContent(true);
+                await LoadContent(true);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
@@ -199,15 +207,19 @@ namespace Wedding.ViewModels.Common
                     // Blocking on Result here is confined to the worker thread started by
                     // Task.Run.
                     IEnumerable<Guest> guests = ServiceProvider.GetGuests().Result;
-                    _allGuests = new List<Grouping<Guest>>();
-                    _guests = null;
-                    
-                    foreach (Guest guest in guests)
-                        RegisterGuest(guest);
 
-                    // Guests is bound to the view, so the filtered list is built on the main
-                    // thread.
-                    RunOnMainThread(ApplyFilter);
+                    // The groups are rebuilt on the main thread, where a load or the filter reads
+                    // them, and Guests, bound to the view, is built there too.
+                    RunOnMainThread(() =>
+                    {
+                        _allGuests = new List<Grouping<Guest>>();
+                        _guests = null;
+
+                        foreach (Guest guest in guests)
+                            RegisterGuest(guest);
+
+                        ApplyFilter();
+                    });
                 }
                 finally
                 {

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using Wedding.Services;
 using Wedding.Resources;
 using Wedding.Extensions;
+using Wedding.Helpers;
 using Wedding.Infrastructure.Events;
 using Wedding.Infrastructure.Models;
 using Wedding.Infrastructure.Commands;
@@ -62,11 +63,9 @@ namespace Wedding.ViewModels.Common
                 SelectedGuest.Side = SelectedSides?.FirstOrDefault()?.Value;
 
                 // When Password is 0 or negative, the access code is the phone's last four
-                // characters parsed as an int, e.g. Phone "0612345678" gives 5678 and "5550012"
-                // gives 12, so leading zeros are lost. Phone must have at least four characters,
-                // all of them digits, or Substring or int.Parse throws; the save command only
-                // checks that Phone is not blank.
-                SelectedGuest.Password = Password > 0 ? Password : int.Parse(Phone.Substring(Phone.Length - 4));
+                // digits, e.g. Phone "0612345678" gives 5678 and "5550012" gives 12, so leading
+                // zeros are lost.
+                SelectedGuest.Password = Password > 0 ? Password : UserHelper.GetDefaultPassword(Phone);
 
                 // An empty Id marks a guest that has not been stored yet, so it is created instead
                 // of updated.
@@ -381,11 +380,10 @@ namespace Wedding.ViewModels.Common
             // this check the setter would re-enter and overwrite its own value.
             if (propertyName != nameof(HasChanged))
             {
-                // Any change to a tracked field sets HasChanged to true, but a change to any other
-                // property, for example IsBusy, AvailableTables, SelectedGuest or Password, resets
-                // it to false. An edit followed by some other notification can therefore disable
-                // Save again.
-                HasChanged = propertyName == nameof(Email)
+                // Any change to a tracked field sets HasChanged to true; a change to any other
+                // property, for example AvailableTables, SelectedGuest or Password, leaves it as it
+                // is. OnNavigatedTo clears it once the guest is loaded.
+                HasChanged |= propertyName == nameof(Email)
                 || propertyName == nameof(Confirmed)
                 || propertyName == nameof(FirstName)
                 || propertyName == nameof(LastName)

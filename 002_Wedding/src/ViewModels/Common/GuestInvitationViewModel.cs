@@ -42,6 +42,7 @@ namespace Wedding.ViewModels.Common
 
             // These values match the already-confirmed branch in OnNavigatedTo, so the screen
             // looks the same as it does when it is reopened for a confirmed guest.
+            Confirmed = true;
             CanConfirm = false;
             ConfirmColor = Color.FromHex("#EEEEEEEE");
             ConfirmIcon = "ic_action_school.png";

@@ -43,7 +43,8 @@ namespace Wedding.ViewModels.Common
             CanAddNew = UserHelper.IsMarried(serviceProvider.ConnectedGuest);
             CanReloadGuests = UserHelper.IsAdmin(serviceProvider.ConnectedGuest);
 
-            Aggregator.GetEvent<GuestChangedEvent>().Subscribe(OnGuestChanged, ThreadOption.BackgroundThread);
+            // On the UI thread, where the list is loaded and filtered.
+            Aggregator.GetEvent<GuestChangedEvent>().Subscribe(OnGuestChanged, ThreadOption.UIThread);
         }
                 
         public ObservableCollection<Guest> Guests 
@@ -72,28 +73,33 @@ namespace Wedding.ViewModels.Common
 
         #region Overrides
 
-        protected override Task OnNavigatedTo(INavigationParameters parameters)
+        protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
             try
             {
                 BeginLoading();
 
-                LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+                await LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
                 EndLoading();
             }
 
-            return base.OnNavigatedTo(parameters);
+            await base.OnNavigatedTo(parameters);
         }
 
-        async private void LoadContent(bool force)
+        async private Task LoadContent(bool force)
         {
             if (_guests != null && _guests.Count > 0 && !force) 
                 return;
 
-            var result = await ServiceProvider.GetGuests().ConfigureAwait(false);
+            // Resumes on the caller's (the UI) thread, where the bound list is filtered.
+            var result = await ServiceProvider.GetGuests();
             _allGuests = new List<Guest>(result);
 
             ApplyFilter();
@@ -124,7 +130,7 @@ namespace Wedding.ViewModels.Common
             }
         }
 
-        private void RefreshContent()
+        private async void RefreshContent()
         {
             if (IsBusy)
                 return;
@@ -134,7 +140,11 @@ namespace Wedding.ViewModels.Common
                 StartRefreshing();
                 BeginLoading();
 
-                LoadContent(true);
+                await LoadContent(true);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
@@ -197,7 +207,7 @@ namespace Wedding.ViewModels.Common
                             await ServiceProvider.DeleteGuest(existingGuest.Id).ConfigureAwait(false);
                         }
                             
-                        guest.Password = int.Parse(guest.Phone.Substring(guest.Phone.Length - 4));
+                        guest.Password = UserHelper.GetDefaultPassword(guest.Phone);
 
                         await ServiceProvider.NewGuest(guest).ConfigureAwait(false);
                     }
@@ -224,12 +234,19 @@ namespace Wedding.ViewModels.Common
 
         private void OnGuestChanged(EntityChangedEvent<Guest> args)
         {
+            // Before the first load there is no list to update; that load brings the change.
+            if (_allGuests == null)
+                return;
+
             try
             {
                 BeginLoading();
-                // Update the content
+                // Update the content; an added guest that a reload already brought is not listed twice.
                 if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Added)
+                {
+                    _allGuests.RemoveAll(v => v.Id == args.Entity.Id);
                     _allGuests.Insert(0, args.Entity);
+                }
                 else if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Removed)
                     _allGuests.RemoveAll(v => v.Id == args.Entity.Id);
                 else if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Modified)

@@ -92,6 +92,7 @@ namespace Wedding.ViewModels.Common
             },
             SaveCommandCanExecute)
                 .ObservesProperty(() => Name)
+                .ObservesProperty(() => Number)
                 .ObservesProperty(() => HasChanged)
                 .ObservesProperty(() => CanSave);
         }

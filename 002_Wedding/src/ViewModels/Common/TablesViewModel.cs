@@ -53,10 +53,10 @@ namespace Wedding.ViewModels.Common
             CanAddNew = UserHelper.IsMarried(serviceProvider.ConnectedGuest);
             CanReloadTables = UserHelper.IsAdmin(serviceProvider.ConnectedGuest);
 
-            // Events arrive on a background thread. OnTableChanged moves UI updates to the main
-            // thread. The subscription is removed in Destroy.
+            // Events are handled on the UI thread, where the tables are loaded and filtered. The
+            // subscription is removed in Destroy.
             Aggregator.GetEvent<TableChangedEvent>()
-                .Subscribe(OnTableChanged, ThreadOption.BackgroundThread);
+                .Subscribe(OnTableChanged, ThreadOption.UIThread);
         }
 
         public ObservableCollection<Table> Tables
@@ -86,34 +86,38 @@ namespace Wedding.ViewModels.Common
         /// <summary>
         /// Gets called when this page becomes visible
         /// </summary>
-        protected override Task OnNavigatedTo(INavigationParameters parameters)
+        protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
             try
             {
                 BeginLoading();
-                // LoadContent is async void and is not awaited. EndLoading therefore runs before
-                // the data arrives.
-                LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+                // Loading ends once the data has arrived.
+                await LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+            }
+            catch (Exception e)
+            {
+                Logger.LogException(e);
             }
             finally
             {
                 EndLoading(false);
             }
 
-            return base.OnNavigatedTo(parameters);
+            await base.OnNavigatedTo(parameters);
         }
 
         /// <summary>
-        /// Skips fetching when tables are already shown, unless a reload is forced.
+        /// Skips fetching when tables are already shown, unless a reload is forced. Resumes on the
+        /// caller's (the UI) thread, where the list is filtered.
         /// </summary>
-        private async void LoadContent(bool force)
+        private async Task LoadContent(bool force)
         {
             if (_tables != null && _tables.Any() && !force)
             {
                 return;
             }
 
-            var tables = await ServiceProvider.GetTables().ConfigureAwait(false);
+            var tables = await ServiceProvider.GetTables();
             _allTables = new List<Table>(tables);
 
             ApplyFilter();
@@ -152,7 +156,7 @@ namespace Wedding.ViewModels.Common
             catch { }
         }
 
-        private void RefreshContent()
+        private async void RefreshContent()
         {
             // Ignores a pull-to-refresh while another load is still in progress.
             if (IsBusy)
@@ -165,8 +169,12 @@ namespace Wedding.ViewModels.Common
                 StartRefreshing();
                 BeginLoading();
 
-                LoadContent(true);
+                await LoadContent(true);
 
+            }
+            catch (Exception e)
+            {
+                Logger.LogException(e);
             }
             finally
             {
@@ -266,11 +274,19 @@ namespace Wedding.ViewModels.Common
         /// </summary>
         private void OnTableChanged(EntityChangedEvent<Table> args)
         {
+            // Before the first load there is no list to update; that load brings the change.
+            if (_allTables == null)
+            {
+                return;
+            }
+
             try
             {
                 BeginLoading();
                 if (args.ChangeType == DocumentChangeType.Added)
                 {
+                    // A table that a reload already brought is not listed twice.
+                    _allTables.RemoveAll(v => v.Id == args.Entity.Id);
                     _allTables.Insert(0, args.Entity);
                 }
                 else if (args.ChangeType == DocumentChangeType.Removed)

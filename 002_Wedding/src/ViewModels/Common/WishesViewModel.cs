@@ -47,10 +47,10 @@ namespace Wedding.ViewModels.Common
 
             #region Aggregator Subscriptions            
 
-            // Change events arrive on a background thread, so the handler edits _allWishes there
-            // and marshals only the filtering to the main thread.
+            // Change events are handled on the UI thread, where _allWishes is loaded and
+            // filtered.
             Aggregator.GetEvent<WishesChangedEvent>().Subscribe(
-                OnWishesEntryChanged, ThreadOption.BackgroundThread);
+                OnWishesEntryChanged, ThreadOption.UIThread);
 
             #endregion
         }
@@ -73,30 +73,33 @@ namespace Wedding.ViewModels.Common
             set { SetProperty(ref _searchText, value); }
         }
 
-        protected override Task OnNavigatedTo(INavigationParameters parameters)
+        protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
             try
             {
                 BeginLoading();
                 // The "reload" parameter must be a bool when present, or the cast throws; without
                 // it, cached wishes are reused.
-                LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+                await LoadContent(parameters.ContainsKey("reload") && (bool)parameters["reload"]);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
-                // LoadContent is async void and is not awaited, so EndLoading runs before the
-                // wishes arrive; the loading flag only brackets the start of the fetch.
+                // Loading ends once the wishes have arrived.
                 EndLoading();
             }
 
-            return base.OnNavigatedTo(parameters);
+            await base.OnNavigatedTo(parameters);
         }
 
         /// <summary>
         /// Fetches unless wishes are already shown; force bypasses the cache. An empty list always
         /// triggers a fetch.
         /// </summary>
-        async void LoadContent(bool force)
+        async Task LoadContent(bool force)
         {
             if (_wishes != null && _wishes.Count > 0 && !force)
             {
@@ -104,8 +107,8 @@ namespace Wedding.ViewModels.Common
                 return;
             }
 
-            // Because of ConfigureAwait(false), ApplyFilter below may run off the main thread.
-            var wishes = await ServiceProvider.GetWishes(true).ConfigureAwait(false);
+            // Resumes on the caller's (the UI) thread, where ApplyFilter updates the bound list.
+            var wishes = await ServiceProvider.GetWishes(true);
             _allWishes = new List<WishesEntry>(wishes);
 
             ApplyFilter();
@@ -145,7 +148,7 @@ namespace Wedding.ViewModels.Common
         /// <summary>
         /// IsBusy guards against a refresh starting while another load runs.
         /// </summary>
-        void RefreshContent()
+        async void RefreshContent()
         {
             if (IsBusy) return;
 
@@ -153,7 +156,11 @@ namespace Wedding.ViewModels.Common
             {
                 StartRefreshing();
                 BeginLoading();
-                LoadContent(force: true);
+                await LoadContent(force: true);
+            }
+            catch (Exception exc)
+            {
+                Logger.LogException(exc);
             }
             finally
             {
@@ -178,6 +185,10 @@ namespace Wedding.ViewModels.Common
         /// </summary>
         void OnWishesEntryChanged(EntityChangedEvent<WishesEntry> args)
         {
+            // Before the first load there is no list to update; that load brings the change.
+            if (_allWishes == null)
+                return;
+
             try
             {
                 BeginLoading();
@@ -185,8 +196,8 @@ namespace Wedding.ViewModels.Common
                 // Update content
                 if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Added)
                 {
-                    // If no load has happened yet, _allWishes is null and this throws; the finally
-                    // still ends loading.
+                    // An entry that a reload already brought is not listed twice.
+                    _allWishes.RemoveAll(v => v.Id == args.Entity.Id);
                     _allWishes.Insert(0, args.Entity);
                 }
                 else if (args.ChangeType == Plugin.CloudFirestore.DocumentChangeType.Removed)

@@ -53,8 +53,7 @@ namespace Wedding.ViewModels.OurStory
                 await NavigationService.NavigateToAsync<PhotoViewerViewModel>(parameters).ConfigureAwait(false);
             });
 
-            // Subscribed for the view model's lifetime so photos that finish loading later still
-            // replace the grid.
+            // Subscribed until Destroy so photos that finish loading later still replace the grid.
             ServiceProvider.PropertyChanged += OnServiceProviderPropertyChanged;
         }
 
@@ -90,6 +89,12 @@ namespace Wedding.ViewModels.OurStory
                 // never shares the provider's own list object.
                 Photos = new ObservableCollection<PhotoEntry>(ServiceProvider.LoadedPhotos);
             }
+        }
+
+        public override void Destroy()
+        {
+            ServiceProvider.PropertyChanged -= OnServiceProviderPropertyChanged;
+            base.Destroy();
         }
 
         public DelegateCommand<PhotoEntry> ItemTappedCommand { get; }

@@ -73,5 +73,11 @@ namespace Wedding.ViewModels.OurStory
                 AllPhotos = new ObservableCollection<PhotoEntry>(ServiceProvider.LoadedPhotos);
             }
         }
+
+        public override void Destroy()
+        {
+            ServiceProvider.PropertyChanged -= OnServiceProviderPropertyChanged;
+            base.Destroy();
+        }
     }
 }
