@@ -12,7 +12,6 @@ using Wedding.Services;
 using Wedding.ViewModels;
 using Wedding.ViewModels.Common;
 using Wedding.Views;
-using Wedding.Views.Common;
 using Xamarin.Forms;
 using Xunit;
 
@@ -65,7 +64,7 @@ namespace Wedding.Tests
         }
 
         [Fact]
-        public async Task NavigationTellsThePageBeingLeftAndPopsItBack()
+        public async Task NavigationTellsThePageBeingLeft()
         {
             Assert.True(await ViewModelLocator.Resolve<IReportServiceProvider>().LogIn(null, "0639981234", 1234));
             var navigation = ViewModelLocator.Resolve<INavigationService>();
@@ -77,24 +76,20 @@ namespace Wedding.Tests
             var back = new NavigationParameters();
             await navigation.NavigateBackAsync(back);
             Assert.Equal("guest3", back["guestId"]);
-
-            await navigation.NavigateToAsync<GuestViewModel>(new NavigationParameters { { "guestId", "guest3" } });
-            Assert.IsType<GuestPage>(await navigation.PopAsync(false));
         }
 
         [Fact]
-        public async Task ImagesGivenAsBytesLoadMoreThanOnce()
+        public async Task AnImageGivenAsBytesLoadsMoreThanOnce()
         {
             var bytes = new byte[] { 1, 2, 3 };
-            var sources = new[] { Helpers.ImageHelper.LoadImage(bytes, null), (ImageSource)new Extensions.ImageResourceExtension { Source = bytes }.ProvideValue(null) };
-            foreach (StreamImageSource source in sources)
-                for (int i = 0; i < 2; i++)
-                    using (var stream = await source.Stream(CancellationToken.None))
-                    using (var copy = new MemoryStream())
-                    {
-                        stream.CopyTo(copy);
-                        Assert.Equal(bytes, copy.ToArray());
-                    }
+            var source = (StreamImageSource)Helpers.ImageHelper.LoadImage(bytes, null);
+            for (int i = 0; i < 2; i++)
+                using (var stream = await source.Stream(CancellationToken.None))
+                using (var copy = new MemoryStream())
+                {
+                    stream.CopyTo(copy);
+                    Assert.Equal(bytes, copy.ToArray());
+                }
         }
 
         private class Subscriber

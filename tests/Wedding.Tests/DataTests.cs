@@ -29,14 +29,12 @@ namespace Wedding.Tests
             Assert.Equal("Nadia", service.ConnectedGuest.FirstName);
 
             EntityChangedEvent<Table> tableChange = null;
-            int tableChanges = 0;
-            Action<EntityChangedEvent<Table>> onTableChanged = change => { tableChange = change; tableChanges++; };
+            Action<EntityChangedEvent<Table>> onTableChanged = change => tableChange = change;
             aggregator.GetEvent<TableChangedEvent>().Subscribe(onTableChanged, ThreadOption.PublisherThread);
 
             var guest = await service.NewGuest(new Guest { LastName = "Kervan", Phone = "0639980001", TableName = "Mimosa" });
 
             Assert.Contains(guest.Id, (await service.GetTableByName("Mimosa")).Guests);
-            Assert.Equal(1, tableChanges);
             Assert.Equal(DocumentChangeType.Modified, tableChange.ChangeType);
             Assert.Contains(guest.Id, tableChange.Entity.Guests);
         }

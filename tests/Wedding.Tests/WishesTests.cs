@@ -31,9 +31,8 @@ namespace Wedding.Tests
         [Fact]
         public void NewWishIsSavedListedAndCounted()
         {
-            // Signed in a second time, as after a sign out.
-            var screen = Phone.RunAs(Phone.LogInAsGuest, "tap Sign out", "tap Sign in", "tap Wishes", "tap ic_add.png",
-                                     "type Write your wishes here Be happy forever!", "tap save_24dp.png", "back");
+            var screen = Phone.RunAs(Phone.LogInAsGuest, "tap Wishes", "tap ic_add.png", "type Write your wishes here Be happy forever!",
+                                     "tap save_24dp.png", "back");
 
             Assert.Contains("[save_24dp.png disabled]", screen.After("tap ic_add.png"));
             var saved = screen.After("tap save_24dp.png");

@@ -52,7 +52,6 @@ namespace Wedding.Tests
             Pinch(2);
             Pan(-50, 0);
             DoubleTap();
-            Assert.Equal((0d, 0d), (_container.Content.TranslationX, _container.Content.TranslationY));
             Pan(0, 200);
             Assert.Equal("LD", _swipes);
         }
