@@ -126,7 +126,7 @@ namespace Wedding.Security
                 return;
 
             // First we are going to open the file streams 
-            FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read);
+            using FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read);
             FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write);
 
             // Then we are going to derive a Key and an IV from the
@@ -286,7 +286,7 @@ namespace Wedding.Security
                 return;
 
             // First we are going to open the file streams 
-            FileStream fsIn = new System.IO.FileStream(fileIn, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            using FileStream fsIn = new System.IO.FileStream(fileIn, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             FileStream fsOut = new System.IO.FileStream(fileOut, System.IO.FileMode.Create, System.IO.FileAccess.Write);
 
             // Then we are going to derive a Key and an IV from the Password and create an algorithm 
