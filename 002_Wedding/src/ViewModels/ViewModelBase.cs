@@ -199,10 +199,10 @@ namespace Wedding.ViewModels
             {
                 if (await DisplayDialog(title, message, acceptButtonText, cancellationButtonText).ConfigureAwait(false))
                 {
-                    // Unwrap awaits the confirmed work itself, so a failure in it is logged here.
+                    // Task.Run awaits the confirmed work itself, so a failure in it is logged here.
                     try
                     {
-                        await Task.Factory.StartNew(async () => await onConfirmFunc.Invoke().ConfigureAwait(false)).Unwrap().ConfigureAwait(false);
+                        await Task.Run(onConfirmFunc).ConfigureAwait(false);
                     }
                     catch (Exception ex)
                     {
