@@ -54,8 +54,7 @@ namespace Wedding.Tests
                                      "type Phone number 06-11-22-33-44", "type Code 3344", "tap Sign in");
 
             Assert.Contains("[save_24dp.png]", screen.After("pick Table Wisteria"));
-            var list = screen.After("tap save_24dp.png");
-            list = list.Substring(0, list.IndexOf("> back"));
+            var list = screen.After("tap save_24dp.png").Until("back");
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(list.Substring(list.LastIndexOf("=== Guests ===")), "- Ferrand \\| 06-11-22-33-44 \\| Table: Wisteria"));
             Assert.Contains("(Your invitation)", screen.After("tap Sign in"));
         }

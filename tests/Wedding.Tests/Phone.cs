@@ -23,6 +23,16 @@ namespace Wedding.Tests
             return output.Substring(index);
         }
 
+        /// <summary>
+        /// What the phone printed before the given command was typed.
+        /// </summary>
+        public static string Until(this string output, string command)
+        {
+            var index = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
+            Assert.True(index >= 0, "the command was not run: " + command + "\n" + output);
+            return output.Substring(0, index);
+        }
+
         public static readonly string[] LogInAsGuest = { "type Phone number 0639984567", "type Code 4567", "tap Sign in" };
 
         public static readonly string[] LogInAsMarried = { "type Phone number 0639981234", "type Code 1234", "tap Sign in" };

@@ -25,8 +25,7 @@ namespace Wedding.Tests
                                      "tap Wisteria", "tap ic_edit.png", "tap ic_action_delete.png", "Yes", "back");
 
             Assert.Contains("[Number: 3]", screen.After("tap Lilac"));
-            var zero = screen.After("type Number 0");
-            Assert.Contains("[save_24dp.png disabled]", zero.Substring(0, zero.IndexOf("> type Number 7")));
+            Assert.Contains("[save_24dp.png disabled]", screen.After("type Number 0").Until("type Number 7"));
             Assert.Contains("toast: Operation completed", screen.After("type Number 7"));
             Assert.Contains("[Number: 5]", screen.After("tap ic_add.png"));
             Assert.Contains("- Jasmine |", screen.After("type Name Jasmine"));

@@ -37,7 +37,7 @@ namespace Wedding.Tests
             Assert.Contains("[save_24dp.png disabled]", screen.After("tap ic_add.png"));
             var saved = screen.After("tap save_24dp.png");
             Assert.Contains("- Nadia Querivel |", saved);
-            var list = saved.Substring(0, saved.IndexOf("> back"));
+            var list = saved.Until("back");
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(list.Substring(list.LastIndexOf("=== Wishes ===")), "Be happy forever!"));
             Assert.Contains("toast: Operation completed", saved);
             Assert.Contains("(Wishes)\n<4 Red>", screen.After("back"));
