@@ -153,7 +153,6 @@ namespace Wedding.Droid
                 return null;
             }
 
-            View v = itemView;
             // The tint is posted to the main looper instead of applied here because the menu item
             // has no drawable yet while it is being inflated; by the time the posted action runs
             // the icon has been set.
@@ -162,7 +161,7 @@ namespace Wedding.Droid
                 try
                 {
                     // The action menu item is a text view, and its icon one of its compound drawables.
-                    if (v is TextView textView)
+                    if (itemView is TextView textView)
                     {
                         foreach (Drawable imageViewDrawable in textView.GetCompoundDrawables())
                         {

@@ -28,7 +28,7 @@ namespace Wedding.Droid
             CrossCloudFirestore.Current.Instance.FirestoreSettings.AreTimestampsInSnapshotsEnabled = true;
             try
             {
-                var authResult = await CrossFirebaseAuth.Current.Instance
+                await CrossFirebaseAuth.Current.Instance
                       .SignInWithEmailAndPasswordAsync(App.DefaultEmail, App.DefaultCode);
             }
             catch (Exception e)

@@ -14,7 +14,7 @@ namespace Wedding.Droid.Platform
 {
     public class PlatformAppointment : IPlatformAppointment
     {
-        static int _calendarIds = 1;
+        static int _calendarId = 1;
 
         /// <summary>
         /// This only opens the calendar insert screen, and the user confirms there. The result is
@@ -32,7 +32,7 @@ namespace Wedding.Droid.Platform
                 var dateEnd = GetDateTimeMS(end);
 
                 Intent calIntent = new Intent(Intent.ActionInsert);
-                calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.CalendarId, _calendarIds);
+                calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.CalendarId, _calendarId);
                 calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.Title, evt.FormattedTitle);
                 calIntent.PutExtra(CalendarContract.Events.InterfaceConsts.Description, evt.FormattedProgram);
                 calIntent.PutExtra(CalendarContract.ExtraEventBeginTime, dateBegin);

@@ -1,7 +1,6 @@
 using Android.Util;
 using Java.Lang;
 using Wedding.Services;
-using Console = System.Console;
 
 [assembly: Xamarin.Forms.Dependency(typeof(Wedding.Droid.Services.AndroidLogger))]
 namespace Wedding.Droid.Services

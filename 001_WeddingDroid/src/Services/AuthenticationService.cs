@@ -18,32 +18,27 @@ namespace Wedding.Droid.Services
 
         public async Task<IAuthResult> SignInAnonymouslyAsync()
         {
-            var authResult = await CrossFirebaseAuth.Current.Instance.SignInAnonymouslyAsync();
-            return authResult;
+            return await CrossFirebaseAuth.Current.Instance.SignInAnonymouslyAsync();
         }
 
         public async Task<IAuthResult> SignInWithCredentialAsync(IAuthCredential credential)
         {
-            var authResult = await CrossFirebaseAuth.Current.Instance.SignInWithCredentialAsync(credential);
-            return authResult;
+            return await CrossFirebaseAuth.Current.Instance.SignInWithCredentialAsync(credential);
         }
 
         public async Task<IAuthResult> SignInWithCustomTokenAsync(string token)
         {
-            var authResult = await CrossFirebaseAuth.Current.Instance.SignInWithCustomTokenAsync(token);
-            return authResult;
+            return await CrossFirebaseAuth.Current.Instance.SignInWithCustomTokenAsync(token);
         }
 
         public async Task<IAuthResult> SignInWithEmailAndPasswordAsync(string email, string password)
         {
-            var authResult = await CrossFirebaseAuth.Current.Instance.SignInWithEmailAndPasswordAsync(email, password);
-            return authResult;
+            return await CrossFirebaseAuth.Current.Instance.SignInWithEmailAndPasswordAsync(email, password);
         }
 
         public async Task<IAuthResult> SignInWithEmailLinkAsync(string email, string link)
         {
-            var authResult = await CrossFirebaseAuth.Current.Instance.SignInWithEmailLinkAsync(email, link);
-            return authResult;
+            return await CrossFirebaseAuth.Current.Instance.SignInWithEmailLinkAsync(email, link);
         }
 
         /// <summary>
@@ -52,9 +47,8 @@ namespace Wedding.Droid.Services
         /// </summary>
         public async Task<PhoneNumberVerificationResult> VerifyPhoneNumberAsync(string phoneNumber)
         {
-            var verificationResult = await CrossFirebaseAuth.Current.PhoneAuthProvider.VerifyPhoneNumberAsync(CrossFirebaseAuth.Current.Instance,
+            return await CrossFirebaseAuth.Current.PhoneAuthProvider.VerifyPhoneNumberAsync(CrossFirebaseAuth.Current.Instance,
                 phoneNumber);
-            return verificationResult;
         }
         
         /// <summary>
@@ -69,15 +63,12 @@ namespace Wedding.Droid.Services
                 .GetCredential(CrossFirebaseAuth.Current.Instance, verificationResult.VerificationId, verificationCode);
 
             // The phone credential goes through the same path as other credential sign-ins.
-            var authResult =
-                await CrossFirebaseAuth.Current.Instance.SignInWithCredentialAsync(credential);
-            return authResult;
+            return await CrossFirebaseAuth.Current.Instance.SignInWithCredentialAsync(credential);
         }
 
         public async Task<IAuthResult> CreateUserWithEmailAndPasswordAsync(string email, string password)
         {
-            var authResult = await CrossFirebaseAuth.Current.Instance.CreateUserWithEmailAndPasswordAsync(email, password);
-            return authResult;
+            return await CrossFirebaseAuth.Current.Instance.CreateUserWithEmailAndPasswordAsync(email, password);
         }
 
         /// <summary>
