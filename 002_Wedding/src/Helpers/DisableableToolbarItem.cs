@@ -7,7 +7,7 @@ namespace Wedding.Helpers
 {
     public class DisableableToolbarItem : ToolbarItem
     {
-        ImageSource _fileImageSource;
+        ImageSource _iconImageSource;
 
         /// <summary>
         /// Hides the icon while disabled and restores it on enable.
@@ -18,20 +18,20 @@ namespace Wedding.Helpers
             {
                 if (IsEnabled)
                 {
-                    IconImageSource = _fileImageSource;
+                    IconImageSource = _iconImageSource;
                 }
                 else
                 {
                     // Saves the current icon before clearing it; if the item is enabled before
                     // ever being disabled, the restore sets the icon to null.
-                    _fileImageSource = IconImageSource;
+                    _iconImageSource = IconImageSource;
                     IconImageSource = null;
                 }
             }
             else if (propertyName == IconImageSourceProperty.PropertyName && !IsEnabled && IconImageSource != null)
             {
                 // An icon given while disabled is kept for the enable, and stays hidden until then.
-                _fileImageSource = IconImageSource;
+                _iconImageSource = IconImageSource;
                 IconImageSource = null;
             }
 

@@ -9,7 +9,7 @@ namespace Wedding.Helpers
         /// <summary>
         /// Images are cached for 30 days.
         /// </summary>
-        public static TimeSpan ImageCashValidityTimeSpan => TimeSpan.FromDays(30);
+        public static TimeSpan ImageCacheValidityTimeSpan => TimeSpan.FromDays(30);
 
         public static ImageSource LoadImage(byte[] bytes, string defaultImage)
         {

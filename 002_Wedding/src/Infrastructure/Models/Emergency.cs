@@ -8,7 +8,7 @@ namespace Wedding.Infrastructure.Models
     /// </summary>
     public class Emergency : BaseEntity
     {
-        // General iformation document path in Firestore
+        // General information document path in Firestore
         public static string DocumentPath = "/general/emergency";
 
         #region Members

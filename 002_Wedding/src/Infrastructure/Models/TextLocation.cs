@@ -7,7 +7,7 @@ namespace Wedding.Infrastructure.Models
     /// </summary>
     public class TextLocation : BaseEntity
     {
-        // General iformation document path in Firestore
+        // General information document path in Firestore
         public static string DocumentPath = "/general/textlocation";
 
         #region Members

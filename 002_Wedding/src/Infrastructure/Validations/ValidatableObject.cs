@@ -57,13 +57,13 @@ namespace Wedding.Infrastructure.Validations
             // messages in rule order.
             var wrongRules = _validations.Where(v => !v.Check(value)).ToArray();
 
-            var rules = wrongRules.Select(v => v.ValidationMessage).ToArray();
+            var messages = wrongRules.Select(v => v.ValidationMessage).ToArray();
             // Assigning a new list, not filling the cleared one, raises the change notification
             // the bindings need.
-            Errors = rules.ToList();
+            Errors = messages.ToList();
             IsValid = !Errors.Any();
             // The hint is the first failing rule's message, or null when all rules pass.
-            Hint = rules.FirstOrDefault();
+            Hint = messages.FirstOrDefault();
             return IsValid;
         }
     }

@@ -227,15 +227,15 @@ namespace Wedding.ViewModels.Common
 
             AvailableTypes = new ObservableCollection<UnknownObject<string>>(types);
 
-            var selectedtypes = new List<UnknownObject<string>>();
+            var selectedTypes = new List<UnknownObject<string>>();
             if (!string.IsNullOrEmpty(SelectedGuest.Id))
             {
                 var selectedType = AvailableTypes.FirstOrDefault(v => v.Value == SelectedGuest.Type);
                 if (selectedType != null)
-                    selectedtypes.Add(selectedType);
+                    selectedTypes.Add(selectedType);
             }
 
-            SelectedTypes = new ObservableCollection<UnknownObject<string>>(selectedtypes);
+            SelectedTypes = new ObservableCollection<UnknownObject<string>>(selectedTypes);
         }
 
         private ObservableCollection<UnknownObject<string>> _selectedGenders;
@@ -276,15 +276,15 @@ namespace Wedding.ViewModels.Common
 
             AvailableGenders = new ObservableCollection<UnknownObject<string>>(genders);
 
-            var selectedgenders = new List<UnknownObject<string>>();
+            var selectedGenders = new List<UnknownObject<string>>();
             if (!string.IsNullOrEmpty(SelectedGuest.Id))
             {
                 var selectedGender = AvailableGenders.FirstOrDefault(v => v.Value == SelectedGuest.Gender);
                 if (selectedGender != null)
-                    selectedgenders.Add(selectedGender);
+                    selectedGenders.Add(selectedGender);
             }
 
-            SelectedGenders = new ObservableCollection<UnknownObject<string>>(selectedgenders);
+            SelectedGenders = new ObservableCollection<UnknownObject<string>>(selectedGenders);
         }
 
         private ObservableCollection<UnknownObject<string>> _selectedSides;
@@ -324,15 +324,15 @@ namespace Wedding.ViewModels.Common
 
             AvailableSides = new ObservableCollection<UnknownObject<string>>(sides);
 
-            var selectedsides = new List<UnknownObject<string>>();
+            var selectedSides = new List<UnknownObject<string>>();
             if (!string.IsNullOrEmpty(SelectedGuest.Id))
             {
                 var selectedSide = AvailableSides.FirstOrDefault(v => v.Value == SelectedGuest.Side);
                 if (selectedSide != null)
-                    selectedsides.Add(selectedSide);
+                    selectedSides.Add(selectedSide);
             }
 
-            SelectedSides = new ObservableCollection<UnknownObject<string>>(selectedsides);
+            SelectedSides = new ObservableCollection<UnknownObject<string>>(selectedSides);
         }
 
         private ObservableCollection<Table> _selectedTables;
@@ -401,8 +401,8 @@ namespace Wedding.ViewModels.Common
 
         protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
-            var valueId = parameters.ContainsKey("guestId") ? parameters["guestId"] as string : null;
-            var guest = string.IsNullOrEmpty(valueId) ? null : await ServiceProvider.GetGuest(valueId).ConfigureAwait(false);
+            var guestId = parameters.ContainsKey("guestId") ? parameters["guestId"] as string : null;
+            var guest = string.IsNullOrEmpty(guestId) ? null : await ServiceProvider.GetGuest(guestId).ConfigureAwait(false);
 
             // A missing or unknown guestId opens a new guest with these defaults. Its Id stays
             // empty, so Save calls NewGuest and the Load methods preselect nothing despite the
@@ -439,7 +439,7 @@ namespace Wedding.ViewModels.Common
             HasChanged = false;
             CanSave = SelectedGuest != null;
             // Delete is offered only when a guestId was passed in, which is the edit case.
-            CanDelete = !string.IsNullOrEmpty(valueId);
+            CanDelete = !string.IsNullOrEmpty(guestId);
             Title = SelectedGuest?.DisplayName ?? SR.label_guest;
 
             EndLoading();

@@ -199,13 +199,13 @@ namespace Wedding.ViewModels.Common
             foreach (SideType item in Enum.GetValues(typeof(SideType)))
             {
                 var value = Enum.GetName(typeof(SideType), item);
-                var vipType = value.FromString<SideType>(SideType.Unknown);
-                if (vipType != SideType.Unknown)
+                var sideType = value.FromString<SideType>(SideType.Unknown);
+                if (sideType != SideType.Unknown)
                 {
                     values.Add(new UnknownObject<string>()
                     {
                         Value = value,
-                        Name = vipType.GetLabel()
+                        Name = sideType.GetLabel()
                     });
                 }
             }

@@ -107,11 +107,9 @@ namespace Wedding.ViewModels.Common
 
         protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
-            // The value stored under "wishesId" is a wish id, even though the variable is named
-            // for an organization.
-            var organizationId = parameters.ContainsKey("wishesId") ? parameters["wishesId"] as string : null;
-            var wishes = !string.IsNullOrEmpty(organizationId) ?
-                await ServiceProvider.GetWishes(organizationId).ConfigureAwait(false) : null;
+            var wishesId = parameters.ContainsKey("wishesId") ? parameters["wishesId"] as string : null;
+            var wishes = !string.IsNullOrEmpty(wishesId) ?
+                await ServiceProvider.GetWishes(wishesId).ConfigureAwait(false) : null;
 
             SelectedWishes = wishes ?? new WishesEntry();
             GuestName = SelectedWishes.GuestName;
@@ -129,7 +127,7 @@ namespace Wedding.ViewModels.Common
             HasChanged = false;
             // A new wish can always be saved; an existing wish can only be saved while a guest is
             // connected.
-            CanSave = ServiceProvider.ConnectedGuest != null || string.IsNullOrEmpty(organizationId);
+            CanSave = ServiceProvider.ConnectedGuest != null || string.IsNullOrEmpty(wishesId);
 
             if (!string.IsNullOrEmpty(GuestName))
             {

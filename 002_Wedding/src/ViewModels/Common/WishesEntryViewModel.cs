@@ -64,10 +64,10 @@ namespace Wedding.ViewModels.Common
 
         protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
-            var organizationId = parameters.ContainsKey("wishesId") ? parameters["wishesId"] as string : null;
+            var wishesId = parameters.ContainsKey("wishesId") ? parameters["wishesId"] as string : null;
             // With no id, SelectedWishes stays null and every displayed field is null.
-            SelectedWishes = !string.IsNullOrEmpty(organizationId) ?
-                await ServiceProvider.GetWishes(organizationId).ConfigureAwait(false) : null;
+            SelectedWishes = !string.IsNullOrEmpty(wishesId) ?
+                await ServiceProvider.GetWishes(wishesId).ConfigureAwait(false) : null;
 
             Content = SelectedWishes?.Content;
             GuestName = SelectedWishes?.GuestName;
