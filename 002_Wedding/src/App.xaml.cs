@@ -88,7 +88,7 @@ namespace Wedding
 
             if (terminating)
             {
-                logger?.Log(LogCategory.Error, $"The application is terminating!");
+                logger?.Log(LogCategory.Error, "The application is terminating!");
             }
             else
             {

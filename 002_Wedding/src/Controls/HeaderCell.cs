@@ -23,7 +23,7 @@ namespace Wedding.Controls
 			};
 			titleLabel.SetBinding(Label.TextProperty, "LongName");
 
-			var headerView = new StackLayout
+			View = new StackLayout
 			{
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				HeightRequest = DefaultHeight,
@@ -32,8 +32,6 @@ namespace Wedding.Controls
 				Orientation = StackOrientation.Horizontal,
 				Children = { titleLabel }
 			};
-
-			View = headerView;
 		}
 	}
 }

@@ -25,7 +25,7 @@ namespace Wedding.Controls
 		private bool IsTurnX, IsTurnY;
 		private SwipeDirection _swipeDirection;
 
-		public static readonly BindableProperty SwipedLeftCommandProperty = BindableProperty.Create(nameof(SwipedLeftCommand), typeof(ICommand), typeof(PinchToZoomContainer), null, BindingMode.OneWay, null, null, null, null);
+		public static readonly BindableProperty SwipedLeftCommandProperty = BindableProperty.Create(nameof(SwipedLeftCommand), typeof(ICommand), typeof(PinchToZoomContainer));
 		public ICommand SwipedLeftCommand
 		{
 			get => (ICommand)GetValue(SwipedLeftCommandProperty);
@@ -33,7 +33,7 @@ namespace Wedding.Controls
 			set => SetValue(SwipedLeftCommandProperty, value);
 		}
 
-		public static readonly BindableProperty SwipedRightCommandProperty = BindableProperty.Create(nameof(SwipedRightCommand), typeof(ICommand), typeof(PinchToZoomContainer), null, BindingMode.OneWay, null, null, null, null);
+		public static readonly BindableProperty SwipedRightCommandProperty = BindableProperty.Create(nameof(SwipedRightCommand), typeof(ICommand), typeof(PinchToZoomContainer));
 		public ICommand SwipedRightCommand
 		{
 			get => (ICommand)GetValue(SwipedRightCommandProperty);
@@ -41,7 +41,7 @@ namespace Wedding.Controls
 			set => SetValue(SwipedRightCommandProperty, value);
 		}
 
-		public static readonly BindableProperty SwipedUpCommandProperty = BindableProperty.Create(nameof(SwipedUpCommand), typeof(ICommand), typeof(PinchToZoomContainer), null, BindingMode.OneWay, null, null, null, null);
+		public static readonly BindableProperty SwipedUpCommandProperty = BindableProperty.Create(nameof(SwipedUpCommand), typeof(ICommand), typeof(PinchToZoomContainer));
 		public ICommand SwipedUpCommand
 		{
 			get => (ICommand)GetValue(SwipedUpCommandProperty);
@@ -49,7 +49,7 @@ namespace Wedding.Controls
 			set => SetValue(SwipedUpCommandProperty, value);
 		}
 
-		public static readonly BindableProperty SwipedDownCommandProperty = BindableProperty.Create(nameof(SwipedDownCommand), typeof(ICommand), typeof(PinchToZoomContainer), null, BindingMode.OneWay, null, null, null, null);
+		public static readonly BindableProperty SwipedDownCommandProperty = BindableProperty.Create(nameof(SwipedDownCommand), typeof(ICommand), typeof(PinchToZoomContainer));
 		public ICommand SwipedDownCommand
 		{
 			get => (ICommand)GetValue(SwipedDownCommandProperty);
@@ -58,7 +58,7 @@ namespace Wedding.Controls
 		}
 
 		public event EventHandler Zooming;
-		public static readonly BindableProperty ZoomingCommandProperty = BindableProperty.Create(nameof(ZoomingCommand), typeof(ICommand), typeof(PinchToZoomContainer), null, BindingMode.OneWay, null, null, null, null);
+		public static readonly BindableProperty ZoomingCommandProperty = BindableProperty.Create(nameof(ZoomingCommand), typeof(ICommand), typeof(PinchToZoomContainer));
 		public ICommand ZoomingCommand
 		{
 			get => (ICommand)GetValue(ZoomingCommandProperty);
@@ -68,7 +68,7 @@ namespace Wedding.Controls
 
 
 		public event EventHandler ZoomResetted;
-		public static readonly BindableProperty ZoomResettedCommandProperty = BindableProperty.Create(nameof(ZoomResettedCommand), typeof(ICommand), typeof(PinchToZoomContainer), null, BindingMode.OneWay, null, null, null, null);
+		public static readonly BindableProperty ZoomResettedCommandProperty = BindableProperty.Create(nameof(ZoomResettedCommand), typeof(ICommand), typeof(PinchToZoomContainer));
 		public ICommand ZoomResettedCommand
 		{
 			get => (ICommand)GetValue(ZoomResettedCommandProperty);
@@ -108,7 +108,7 @@ namespace Wedding.Controls
 		{
 			// A double tap toggles: enlarged content returns to 1x and raises the reset
 			// notifications, otherwise it zooms to 4x about its centre.
-			if (Content.Scale > 1)
+			if (Content.Scale > MIN_SCALE)
 			{
 				RestoreScaleValues();
 
@@ -126,22 +126,22 @@ namespace Wedding.Controls
 				// 4x about the centre: the top-left pivot that the pinch and pan handlers assume,
 				// shifted back by 1.5 times the size, and the stored scale and offsets follow.
 				Content.AnchorX = Content.AnchorY = 0;
-				currentScale = 4;
+				currentScale = MAX_SCALE;
 				xOffset = -Content.Width * 1.5;
 				yOffset = -Content.Height * 1.5;
 				Content.TranslateTo(xOffset, yOffset, 250, Easing.CubicInOut);
-				Content.ScaleTo(4, 250, Easing.CubicInOut);
+				Content.ScaleTo(MAX_SCALE, 250, Easing.CubicInOut);
 			}
 		}
 
 		private void RestoreScaleValues()
 		{
-			Content.ScaleTo(1, 250, Easing.CubicInOut);
+			Content.ScaleTo(MIN_SCALE, 250, Easing.CubicInOut);
 			Content.TranslateTo(0, 0, 250, Easing.CubicInOut);
 
 			// Resets the stored scale and offsets so the next pinch or pan starts from the
 			// restored state.
-			currentScale = 1f;
+			currentScale = MIN_SCALE;
 			Content.TranslationX = 0;
 			Content.TranslationY = 0;
 			xOffset = Content.TranslationX;
@@ -166,7 +166,7 @@ namespace Wedding.Controls
 				currentScale += (e.Scale - 1) * startScale;
 
 				// Never below 1x; no upper bound is applied here.
-				currentScale = Math.Max(1f, currentScale);
+				currentScale = Math.Max(MIN_SCALE, currentScale);
 
 				// Turns the pinch origin, a fraction of this container, into a fraction of the
 				// content's scaled size after removing the current offset.

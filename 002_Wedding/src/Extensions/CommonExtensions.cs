@@ -57,11 +57,9 @@ namespace Wedding.Extensions
                 if (byteArray == null)
                     return null;
 
-                var imageAsBytes = byteArray;
-
                 // Each call to the factory makes a new stream over the same array, so the source
                 // can be read more than once.
-                return ImageSource.FromStream(() => new MemoryStream(imageAsBytes)) as StreamImageSource;
+                return ImageSource.FromStream(() => new MemoryStream(byteArray)) as StreamImageSource;
             }
             catch
             {
@@ -73,8 +71,6 @@ namespace Wedding.Extensions
         {
             try
             {
-                byte[] buffer;
-
                 using (var memoryStream = new MemoryStream())
                 {
                     // Copies from the stream's current position. The source is disposed only when
@@ -84,10 +80,8 @@ namespace Wedding.Extensions
                     if (disposeStream)
                         stream.Dispose();     
 
-                    buffer = memoryStream.ToArray();
+                    return memoryStream.ToArray();
                 }
-
-                return buffer;
             }
             catch
             {

@@ -23,10 +23,8 @@ namespace Wedding.Extensions
 
             var member = enumMembers.SingleOrDefault();
 
-            var attribute = (TAttribute)member?.GetCustomAttributes(typeof(TAttribute), false)
+            return (TAttribute)member?.GetCustomAttributes(typeof(TAttribute), false)
                 .SingleOrDefault();
-
-            return attribute;
         }
 
         public static TAttribute[] GetAttributes<TAttribute>(this Enum value) where TAttribute : Attribute

@@ -36,12 +36,10 @@ namespace Wedding.Extensions
                 
                 cast_method);
 
-            var lamda = Expression.Lambda<Func<IEnumerable, Array>>(to_array_method, source_param);
+            var lambda = Expression.Lambda<Func<IEnumerable, Array>>(to_array_method, source_param);
 
             // The expression is compiled again on every call.
-            var result = lamda.Compile().Invoke(source);
-
-            return result;
+            return lambda.Compile().Invoke(source);
         }
     }
 }

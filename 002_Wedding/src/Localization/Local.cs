@@ -16,8 +16,7 @@ namespace Wedding.Localization
             // Looks up the string in the culture chosen in the app rather than the thread's UI
             // culture, so the text follows the user's language setting.
             var ci = CrossMultilingual.Current.CurrentCultureInfo;
-            var s = SR.ResourceManager.GetString(name, ci);
-            return s;
+            return SR.ResourceManager.GetString(name, ci);
         }
 
         public static string ShortDateTimeFormat

@@ -50,9 +50,7 @@ namespace Wedding.Security
             // Now get the encrypted data from the MemoryStream.
             // Some people make a mistake of using GetBuffer() here, 
             // which is not the right way. 
-            byte[] encryptedData = ms.ToArray();
-
-            return encryptedData;
+            return ms.ToArray();
         }
 
         public static string Encrypt(string clearText, string Password)
@@ -213,9 +211,7 @@ namespace Wedding.Security
             // Now get the decrypted data from the MemoryStream.
             // Some people make a mistake of using GetBuffer() here,
             // which is not the right way. 
-            byte[] decryptedData = ms.ToArray();
-
-            return decryptedData;
+            return ms.ToArray();
         }
 
         public static string Decrypt(string cipherText, string Password)

@@ -227,9 +227,7 @@ namespace Wedding.Services
             // Wedding.Views.Common.WishesPage, in the same assembly.
             var viewName = viewModelType.FullName?.Replace(".ViewModels.", ".Views.").Replace("ViewModel", "Page");
             var viewAssemblyName = viewModelType.GetTypeInfo().Assembly.FullName;
-            var viewType = Type.GetType(string.Format(CultureInfo.InvariantCulture, "{0}, {1}", viewName, viewAssemblyName));
-
-            return viewType;
+            return Type.GetType(string.Format(CultureInfo.InvariantCulture, "{0}, {1}", viewName, viewAssemblyName));
         }
 
         internal static Page CreatePage(Type viewModelType)
@@ -256,8 +254,7 @@ namespace Wedding.Services
 
         static Type GetTypeFromTypeName(AssemblyName assemblyName, string typeName)
         {
-            var windowsViewType = Type.GetType(string.Format(CultureInfo.InvariantCulture, "{0}, {1}", typeName, assemblyName.FullName));
-            return windowsViewType;
+            return Type.GetType(string.Format(CultureInfo.InvariantCulture, "{0}, {1}", typeName, assemblyName.FullName));
         }
 
         AssemblyName GetAssemblyName()

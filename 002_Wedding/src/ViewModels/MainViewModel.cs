@@ -91,11 +91,10 @@ namespace Wedding.ViewModels
             });
             AboutUsCommand = new DelegateCommand(async () =>
             {
-                var text = SR.msg_about_fmt;
                 // The format arguments are title, bundle name, version, short version, partner
                 // company and the current year, in that order. SR.msg_about_fmt must use matching
                 // placeholder indexes 0 to 5.
-                var body = string.Format(text, SR.app_title, CrossDevice.App.BundleName, CrossDevice.App.Version, CrossDevice.App.ShortVersion, SR.app_partner_company, DateTime.Now.Year);
+                var body = string.Format(SR.msg_about_fmt, SR.app_title, CrossDevice.App.BundleName, CrossDevice.App.Version, CrossDevice.App.ShortVersion, SR.app_partner_company, DateTime.Now.Year);
                 await DisplayDialog(SR.app_title, body, SR.label_ok).ConfigureAwait(false);
             });
             OpenEmergencyCommand = new DelegateCommand(async () =>
@@ -115,7 +114,7 @@ namespace Wedding.ViewModels
                         await RunOnMainThreadAsync(() => NavigationService.NavigateToAsync<WishesViewModel>()).ConfigureAwait(false);
                         break;
                     case "guests":
-                        await OpenGuesTask().ConfigureAwait(false);
+                        await OpenGuests().ConfigureAwait(false);
                         break;
                     case "events":
                         await RunOnMainThreadAsync(() => NavigationService.NavigateToAsync<EventsViewModel>()).ConfigureAwait(false);
@@ -268,7 +267,7 @@ namespace Wedding.ViewModels
             await base.OnNavigatedTo(parameters);
         }
 
-        private async Task OpenGuesTask()
+        private async Task OpenGuests()
         {
             if (!IsAdminConnected)
             {

@@ -87,7 +87,7 @@ namespace Wedding.ViewModels
             if (viewModelType == null)
                 return;
             var viewModel = _container.Resolve(viewModelType);
-            ((BindableObject)view).BindingContext = viewModel;
+            view.BindingContext = viewModel;
         }
     }
 }

@@ -71,8 +71,8 @@ namespace Wedding.Infrastructure.Navigation
 
                     if (separator >= 0)
                     {
-                        key = (query.Substring(start, separator - start));
-                        value = (query.Substring(separator + 1, i - separator - 1));
+                        key = query.Substring(start, separator - start);
+                        value = query.Substring(separator + 1, i - separator - 1);
                     }
                     else
                     {
@@ -257,7 +257,7 @@ namespace Wedding.Infrastructure.Navigation
                 }
             }
 
-            return values.AsEnumerable();
+            return values;
         }
 
         #endregion

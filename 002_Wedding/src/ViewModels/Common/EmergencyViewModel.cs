@@ -96,11 +96,9 @@ namespace Wedding.ViewModels.Common
         {
             // ConfigureAwait(false) means the setters below may run off the main thread, which
             // relies on SetProperty raising changes in a way the bindings accept.
-            var emergency = await ServiceProvider.GetEmergency().ConfigureAwait(false);
-
             // Stored before the fields are copied so the Emergency property and the separate
             // fields describe the same record.
-            Emergency = emergency;
+            Emergency = await ServiceProvider.GetEmergency().ConfigureAwait(false);
             // A null result from the service leaves every contact field null instead of throwing.
             Name1 = Emergency?.Name1;
             Name1Phone1 = Emergency?.Name1Phone1;

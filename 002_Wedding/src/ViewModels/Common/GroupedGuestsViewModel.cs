@@ -238,8 +238,7 @@ namespace Wedding.ViewModels.Common
         public DelegateCommand RefreshCommand => _refreshCommand ?? (_refreshCommand = new DelegateCommand(RefreshContent));
         public DelegateCommand<ItemTappedEventArgs> GoToGuestEditPage => _goToGuestEditPage ?? (_goToGuestEditPage = new DelegateCommand<ItemTappedEventArgs>(async selected =>
 		{
-            ItemTappedEventArgs args = selected as ItemTappedEventArgs;
-            Guest guest = args.Item as Guest;
+            Guest guest = selected.Item as Guest;
 			var parameters = new NavigationParameters
 			{
 				{ "guestId", guest?.Id }
@@ -258,13 +257,13 @@ namespace Wedding.ViewModels.Common
 
         public DelegateCommand ScanTableCommand => _scanTableCommand ?? (_scanTableCommand = new DelegateCommand(async () =>
         {
-            var ScannerPage = new ZXingScannerPage { Title = SR.label_scanning_table };
+            var scannerPage = new ZXingScannerPage { Title = SR.label_scanning_table };
             
-            ScannerPage.OnScanResult += async (result) =>
+            scannerPage.OnScanResult += async (result) =>
             {
                 // Scanning stops at the first result so that later frames do not push another
                 // page.
-                ScannerPage.IsScanning = false;
+                scannerPage.IsScanning = false;
                 await RunOnMainThreadAsync(async () =>
                 {
                     // The scanner page is removed before the guest page opens, so going back
@@ -277,7 +276,7 @@ namespace Wedding.ViewModels.Common
                     await NavigationService.NavigateToAsync<GuestViewModel>(parameters).ConfigureAwait(false);
                 }).ConfigureAwait(false);
             };
-            await NavigationService.PushAsync(ScannerPage, true).ConfigureAwait(false);
+            await NavigationService.PushAsync(scannerPage, true).ConfigureAwait(false);
         }));
     }
 }

@@ -78,8 +78,7 @@ namespace Wedding.ViewModels.Common
         protected override async Task OnNavigatedTo(INavigationParameters parameters)
         {
             var eventId = parameters.ContainsKey("eventId") ? parameters["eventId"] as string : null;
-            var selectedEvent = !string.IsNullOrEmpty(eventId) ? await ServiceProvider.GetEvent(eventId).ConfigureAwait(false) : null;
-            SelectedEvent = selectedEvent;
+            SelectedEvent = !string.IsNullOrEmpty(eventId) ? await ServiceProvider.GetEvent(eventId).ConfigureAwait(false) : null;
 
             // By default, if not selected any event the we consider to show all events location
             if (SelectedEvent == null)

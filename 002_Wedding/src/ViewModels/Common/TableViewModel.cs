@@ -11,12 +11,12 @@ using Wedding.Services;
 
 namespace Wedding.ViewModels.Common
 {
-    public partial class TableViewModel : NavigationServiceViewModel
+    /// <summary>
+    /// The table view model shows one table's details and its guest list, and puts the count of
+    /// activated guests into the displayed name.
+    /// </summary>
+    public class TableViewModel : NavigationServiceViewModel
     {
-        /// <summary>
-        /// The table view model shows one table's details and its guest list, and puts the count of
-        /// activated guests into the displayed name.
-        /// </summary>
         private ObservableCollection<Guest> _guests;
         private Table _selectedTable;
         private string _name;
