@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms.Xaml;
-using System.IO;
 using Xamarin.Forms;
 
 namespace Wedding.Extensions
@@ -23,11 +22,7 @@ namespace Wedding.Extensions
                 if (Source is string path)
                     return ImageSource.FromFile(path);
 
-                var bytes = (byte[])Source;
-
-                // Each call to the factory makes a new stream over the bytes, so the image can be
-                // loaded more than once.
-                return ImageSource.FromStream(() => new MemoryStream(bytes));
+                return ((byte[])Source).AsImageSource();
             }
             catch
             {

@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using Wedding.Extensions;
 using Xamarin.Forms;
 
 namespace Wedding.Helpers
@@ -19,9 +19,7 @@ namespace Wedding.Helpers
                 if (bytes == null || bytes.Length == 0)
                     return LoadImage(defaultImage);
 
-                // Each call to the factory makes a new stream over the bytes, so the image can be
-                // loaded more than once.
-                return ImageSource.FromStream(() => new MemoryStream(bytes));
+                return bytes.AsImageSource();
             }
             catch
             {
